@@ -1,0 +1,109 @@
+using Acr.UserDialogs;
+using Newtonsoft.Json;
+using SQLiteDatabase;
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using MivaRio.Models;
+
+namespace MivaRio.ViewModels
+{
+        /// <summary>
+        /// Inbox of complaint transactions, read from the local store for category 3 when
+        /// constructed.
+        /// </summary>
+        public class BCInboxAduan
+        {
+
+            public List<mInbox> inbox { get; private set; }
+            public BCInboxAduan()
+            {
+
+
+                IList<DB_TRANSACTION> _objectmodel2;
+
+                // Category 3 is the category this sync method also fetches and stores, so both
+                // stay in step.
+                _objectmodel2 = AppGlobals.DB_TRANSACTION_GET_AL_BY_CATEGORY(3);
+
+                List<mInbox> objectlist = new List<mInbox>();
+
+                foreach (DB_TRANSACTION obj in _objectmodel2)
+                {
+                    mInbox _mobject = new mInbox();
+                    // Copies matching properties from the stored row into the display item; a
+                    // field with no counterpart is left at its default.
+                    AppGlobals.PropertyMatcher<DB_TRANSACTION, mInbox>.GenerateMatchedObject(obj, _mobject);
+                    objectlist.Add(_mobject);
+                }
+
+                inbox = objectlist;
+
+            }
+
+            /// <summary>
+            /// Fetches complaint changes since the newest stored date and upserts them by RefNo.
+            /// Returns false on a null status or any exception, true otherwise, even when the
+            /// server status is not "true".
+            /// </summary>
+            private async Task<bool> SyncDataTransactionAduan()
+            {
+                GALVONEXResult _GALVONEXResult = new GALVONEXResult();
+                string model = JsonConvert.SerializeObject(new GALVONEXParamsTransaction
+                {
+                    MemberID = App.USER_INFO.USER_ID,
+                    LastUpdate = AppGlobals.DB_TRANSACTION_GET_DATE_MAX(3).ToString("yyyy/MM/dd"),
+                });
+                WebService WS = new WebService();
+                try
+                {
+                   
+                    _GALVONEXResult =  await WS.Result<GALVONEXResult>(WebService.VSPApiService.GetAduan, model);
+                if (_GALVONEXResult.status == null)
+                {
+                    return false;
+                }
+
+                if (_GALVONEXResult.status == "true")
+                {
+
+
+
+                    var jsonRrtrieveDATA = _GALVONEXResult.result.ToString();
+                    IList<GALVONEXDataTransaction> _GALVONEXParams;
+                    _GALVONEXParams = JsonConvert.DeserializeObject <IList<GALVONEXDataTransaction>>(jsonRrtrieveDATA);
+
+                    //Save data to database
+                    foreach (var obj in _GALVONEXParams)
+                    {
+                        DB_TRANSACTION _DB_TRANSACTION;
+
+                        // Looks up by RefNo so a repeated record updates the existing row instead
+                        // of adding a duplicate.
+                        _DB_TRANSACTION = AppGlobals.DB_TRANSACTION_GET(obj.RefNo);
+
+                        if (_DB_TRANSACTION == null)
+                        {
+                            _DB_TRANSACTION = new DB_TRANSACTION();
+                        }
+                        //1 active,0 - delete
+                        if (_DB_TRANSACTION.IS_ACTIVE != 0)
+                        {
+                            AppGlobals.PropertyMatcher<GALVONEXDataTransaction, DB_TRANSACTION>.GenerateMatchedObject(obj
+                                            , _DB_TRANSACTION);
+                            _DB_TRANSACTION.AUD_ACTION_DATE = DateTime.Now;
+                            AppGlobals.DB_TRANSACTION_SAVE(_DB_TRANSACTION);
+                        }
+                    }
+
+                }
+                }
+                catch (Exception)
+                {
+                    return false;
+                }
+                return true;
+            }
+
+        }
+}

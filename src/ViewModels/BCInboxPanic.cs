@@ -1,0 +1,106 @@
+using Acr.UserDialogs;
+using Newtonsoft.Json;
+using SQLiteDatabase;
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using MivaRio.Models;
+
+namespace MivaRio.ViewModels
+{
+        /// <summary>
+        /// Inbox of panic alerts, read from the local store for category 2 when constructed.
+        /// </summary>
+        public class BCInboxPanic
+        {
+
+            public List<mInbox> inbox { get; private set; }
+            public BCInboxPanic()
+            {
+                
+
+                IList<DB_TRANSACTION> _objectmodel2;
+
+                // Category 2 matches the category that SyncDataTransactionPanic fetches and
+                // stores.
+                _objectmodel2 = AppGlobals.DB_TRANSACTION_GET_AL_BY_CATEGORY(2);
+
+                List<mInbox> objectlist = new List<mInbox>();
+
+                foreach (DB_TRANSACTION obj in _objectmodel2)
+                {
+                    mInbox _mobject = new mInbox();
+                    AppGlobals.PropertyMatcher<DB_TRANSACTION, mInbox>.GenerateMatchedObject(obj, _mobject);
+                    objectlist.Add(_mobject);
+                }
+
+                inbox = objectlist;
+
+            }
+
+            /// <summary>
+            /// Fetches panic records changed since the newest stored date and upserts them by
+            /// RefNo. Returns false on a null status or any exception, even after some rows are
+            /// already saved.
+            /// </summary>
+            private async Task<bool> SyncDataTransactionPanic()
+            {
+                GALVONEXResult _GALVONEXResult = new GALVONEXResult();
+                string model = JsonConvert.SerializeObject(new GALVONEXParamsTransaction
+                {
+                    MemberID = App.USER_INFO.USER_ID,
+                    LastUpdate = AppGlobals.DB_TRANSACTION_GET_DATE_MAX(2).ToString("yyyy/MM/dd"),
+                });
+                WebService WS = new WebService();
+                try
+                {
+                   
+                    _GALVONEXResult =  await WS.Result<GALVONEXResult>(WebService.VSPApiService.GetPanic, model);
+                    if (_GALVONEXResult.status == null)
+                    {
+                        return false;
+                    }
+
+                    if (_GALVONEXResult.status == "true")
+                    {
+
+
+
+                        var jsonRrtrieveDATA = _GALVONEXResult.result.ToString();
+                        IList<GALVONEXDataTransaction> _GALVONEXParams;
+                        _GALVONEXParams = JsonConvert.DeserializeObject <IList<GALVONEXDataTransaction>>(jsonRrtrieveDATA);
+
+                        //Save data to database
+                        foreach (var obj in _GALVONEXParams)
+                        {
+                            DB_TRANSACTION _DB_TRANSACTION;
+
+                            // Lookup by RefNo turns a resent record into an update instead of a
+                            // second row.
+                            _DB_TRANSACTION = AppGlobals.DB_TRANSACTION_GET(obj.RefNo);
+
+                            if (_DB_TRANSACTION == null)
+                            {
+                                _DB_TRANSACTION = new DB_TRANSACTION();
+                            }
+                            //1 active,0 - delete
+                            if (_DB_TRANSACTION.IS_ACTIVE != 0)
+                            {
+                                AppGlobals.PropertyMatcher<GALVONEXDataTransaction, DB_TRANSACTION>.GenerateMatchedObject(obj
+                                                , _DB_TRANSACTION);
+                                _DB_TRANSACTION.AUD_ACTION_DATE = DateTime.Now;
+                                AppGlobals.DB_TRANSACTION_SAVE(_DB_TRANSACTION);
+                            }
+                        }
+
+                    }
+                }
+                catch (Exception)
+                {
+                    return false;
+                }
+                return true;
+            }
+
+        }
+}

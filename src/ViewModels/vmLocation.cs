@@ -1,0 +1,12 @@
+namespace MivaRio.ViewModels
+{
+    /// <summary>
+    /// Holds no state or behaviour yet.
+    /// </summary>
+    public class vmLocation
+    {
+        public vmLocation()
+        {
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using System.Net.Http;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using Xamarin.CommunityToolkit.Extensions;
+
+using Newtonsoft.Json;
+using MivaRio.ViewModels;
+using Xamarin.CommunityToolkit.UI.Views;
+using Newtonsoft.Json.Linq;
+using Rg.Plugins.Popup.Extensions;
+using Rg.Plugins.Popup.Services;
+using Plugin.DeviceInfo;
+using Acr.UserDialogs;
+using MivaRio.Device;
+using MivaRio.Popups;
+using MivaRio.Helpers;
+using MivaRio.Views;
+
+namespace MivaRio.Views
+{
+	[XamlCompilation(XamlCompilationOptions.Compile)]
+	public partial class vUpload : ContentPage
+	{
+		public vUpload()
+		{
+			// Builds the XAML tree and its vmUpload binding context; txtContactNo and txtEmail
+			// stay null until this runs.
+			InitializeComponent();
+		}
+	}
+}
