@@ -11,7 +11,6 @@ using System.Threading.Tasks;
 using Rg.Plugins.Popup.Services;
 using Rg.Plugins.Popup.Pages;
 using Plugin.DeviceInfo;
-using CodeEncryption;
 using Plugin.Connectivity;
 using Newtonsoft.Json.Bson;
 using Plugin.Permissions;
@@ -36,7 +35,7 @@ try
 {
 // Any exception from the call or parsing ends in false; a null status also returns false, while
 // any status other than "true" still returns true.
-jsonObject = await webService.Result<GALVONEXResult>(WebService.MISARENApiService.GetLanguageTranslate, JSONDATA);
+jsonObject = await webService.Result<GALVONEXResult>(WebService.VSPApiService.GetLanguageTranslate, JSONDATA);
 if (jsonObject.status == null)
 {
 return false;
@@ -97,7 +96,7 @@ string JSONDATA = JsonConvert.SerializeObject(jsonParam);
 WebService webService = new WebService();
 try
 {
-jsonObject = await webService.Result<GALVONEXResult>(WebService.MISARENApiService.sendPanic, JSONDATA);
+jsonObject = await webService.Result<GALVONEXResult>(WebService.VSPApiService.sendPanic, JSONDATA);
 if (jsonObject.status == null)
 {
 return;

@@ -1,11 +1,8 @@
 using System.Collections.Generic;
-using Xamarin.CommunityToolkit.Helpers;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 using System.Net.NetworkInformation;
-using Xamarin.CommunityToolkit.UI.Views.Options;
-using Xamarin.CommunityToolkit.Extensions;
 
 
 namespace MivaRio

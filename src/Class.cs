@@ -1,4 +1,4 @@
-using AppGlobals;
+using static MivaRio.AppGlobals;
 using SQLite;
 using System;
 

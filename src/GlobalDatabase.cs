@@ -1,7 +1,7 @@
 using System;
 using Xamarin.Forms;
 using SQLite;
-using AppGlobals;
+using static MivaRio.AppGlobals;
 
 namespace MivaRio
 {

@@ -10,7 +10,7 @@ using Plugin.Permissions;
 using Plugin.Permissions.Abstractions;
 
 using Acr.UserDialogs;
-using AppGlobals;
+using static MivaRio.AppGlobals;
 using System.Text.RegularExpressions;
 
 namespace MivaRio.Models

@@ -1,6 +1,6 @@
 using System;
 
-using AppGlobals;
+using static MivaRio.AppGlobals;
 using System.ComponentModel;
 using System.Text.RegularExpressions;
 

@@ -1,6 +1,6 @@
 using Acr.UserDialogs;
 using Newtonsoft.Json;
-using SQLiteDatabase;
+using static MivaRio.SQLiteDatabase;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -15,6 +15,7 @@ namespace MivaRio.ViewModels
         public class BCInboxAduan
         {
 
+            public string Title { get; private set; } = App.Translate("Aduan");
             public List<mInbox> inbox { get; private set; }
             public BCInboxAduan()
             {

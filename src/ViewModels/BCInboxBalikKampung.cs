@@ -1,6 +1,6 @@
 using Acr.UserDialogs;
 using Newtonsoft.Json;
-using SQLiteDatabase;
+using static MivaRio.SQLiteDatabase;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -14,6 +14,7 @@ namespace MivaRio.ViewModels
     public class BCInboxBalikKampung
     {
 
+            public string Title { get; private set; } = App.Translate("Balik Kampung");
         public List<mInbox> inbox { get; private set; }
         public BCInboxBalikKampung()
         {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Xamarin.Forms;
 using MivaRio.Models;
-using MivaRio.Services;
 
 namespace MivaRio.ViewModels 
 { 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Xamarin.Forms;
 using MivaRio.Models;
-using MivaRio.Services;
 
 namespace MivaRio.ViewModels
 {

@@ -1,5 +1,4 @@
 using Xamarin.Forms;
-using MivaRio.Services;
 
 namespace MivaRio.ViewModels
 {

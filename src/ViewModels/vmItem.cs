@@ -1,3 +1,5 @@
+using System.Collections.ObjectModel;
+
 namespace MivaRio.ViewModels
 {
     /// <summary>
@@ -42,5 +44,7 @@ namespace MivaRio.ViewModels
         {
             Title = App.Translate("Balik Kampung");
         }
+
+        public ObservableCollection<Media> Attachments { get; set; } = new ObservableCollection<Media>();
     }
 }

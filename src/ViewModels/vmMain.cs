@@ -4,8 +4,8 @@ using System.IO;
 using PCLStorage;
 using System.Threading.Tasks;
 using MivaRio.Models;
-using SQLiteDatabase;
-using GlobalDatabase;
+using static MivaRio.SQLiteDatabase;
+using static MivaRio.GlobalDatabase;
 using Newtonsoft.Json;
 
 namespace MivaRio.ViewModels

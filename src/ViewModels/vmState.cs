@@ -1,4 +1,4 @@
-using GlobalDatabase;
+using static MivaRio.GlobalDatabase;
 using Plugin.DeviceInfo;
 using System.Collections.Generic;
 using MivaRio.Models;

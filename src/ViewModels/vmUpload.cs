@@ -13,6 +13,8 @@ namespace MivaRio.ViewModels
         public string label2 { get; private set; } = App.Translate("Pilih Media");
         public string label3 { get; private set; } = App.Translate("Nama Fail");
         public string label4 { get; private set; } = App.Translate("Hantar");
+        public string buttonText1 { get; private set; } = App.Translate("Hantar").ToUpper();
+        public string buttonText2 { get; private set; } = App.Translate("Kembali").ToUpper();
         
         public vmUpload()
         {

@@ -243,8 +243,8 @@ namespace MivaRio.Views
                                 // The server must answer status "true" and give a complaint
                                 // number. The attachments are uploaded under that number only
                                 // after the complaint itself has been accepted.
-                                Models.GALVONEXResultNo result = new Models.GALVONEXResultNo();
-                                var JsonParam = JsonConvert.SerializeObject(new Models.GALVONEXParamsSendAduan()
+                                GALVONEXResultNo result = new GALVONEXResultNo();
+                                var JsonParam = JsonConvert.SerializeObject(new GALVONEXParamsSendAduan()
                                 {
                                     platform = App.App_OS,
                                     code = stateResult.KEYWORD,
@@ -263,7 +263,7 @@ namespace MivaRio.Views
 
                                 try
                                 {
-                                    result = await client.Result<Models.GALVONEXResultNo>(WebService.VSPApiService.sendAduanNew, JsonParam);
+                                    result = await client.Result<GALVONEXResultNo>(WebService.VSPApiService.sendAduanNew, JsonParam);
                                     if (result.status != null)
                                     {
                                         if (result.status == "true")
@@ -294,7 +294,7 @@ namespace MivaRio.Views
                                             txtComplaint.Text = string.Empty;
                                             txtFloor.Text = string.Empty;
                                             txtNoLot.Text = string.Empty;
-                                            ObservableCollection<Models.Media> Medias = new ObservableCollection<Models.Media>();
+                                            ObservableCollection<Media> Medias = new ObservableCollection<Media>();
                                             this.MyListView.ItemsSource = Medias;
                                             await scrollviewMain.ScrollToAsync(0, 0, false);
 
@@ -334,8 +334,8 @@ namespace MivaRio.Views
                 return true;
             }
 
-            IList<Models.Media> medias = new List<Models.Media>();
-            ObservableCollection<Models.Media> Attachments = (ObservableCollection<Models.Media>)MyListView.ItemsSource;
+            IList<Media> medias = new List<Media>();
+            ObservableCollection<Media> Attachments = (ObservableCollection<Media>)MyListView.ItemsSource;
             // A null source or an empty collection counts as success, so a complaint with no
             // attachments goes on to the confirmation message and the form reset.
             if (Attachments.Count == 0)
@@ -355,7 +355,7 @@ namespace MivaRio.Views
                 // name shorter than six characters, or with no dot in its last six, throws here.
                 string extensionFile = '_' + "comp" + i + '.' + a.name.Substring(a.name.Length - 6).Split('.')[1];
                 string fileName = newName + extensionFile;
-                medias.Add(new Models.Media
+                medias.Add(new Media
                 {
                     media = a.media,
                     name = fileName,
@@ -364,7 +364,7 @@ namespace MivaRio.Views
                 });
             }
             //Upload Media
-            Models.GALVONEXResult resultFile = new Models.GALVONEXResult();
+            GALVONEXResult resultFile = new GALVONEXResult();
 
             WebService clientFile = new WebService();
 
@@ -375,11 +375,11 @@ namespace MivaRio.Views
                 // fills.
                 if (DeviceInfo.Platform == DevicePlatform.Android)
                 {
-                    resultFile = await clientFile.Upload<Models.GALVONEXResult>(WebService.VSPApiService.uploadMediaNew, refNo, medias);
+                    resultFile = await clientFile.Upload<GALVONEXResult>(WebService.VSPApiService.uploadMediaNew, refNo, medias);
                 }
                 else
                 {
-                    resultFile = await clientFile.UploadiOS<Models.GALVONEXResult>(WebService.VSPApiService.uploadMediaNew, refNo, medias);
+                    resultFile = await clientFile.UploadiOS<GALVONEXResult>(WebService.VSPApiService.uploadMediaNew, refNo, medias);
                 }
 
                 // Only the literal status "true" counts as success. A null status, any other
@@ -440,7 +440,7 @@ namespace MivaRio.Views
                 var result = await FilePicker.PickAsync(options);
                 if (result != null)
                 {
-                    Models.Media att = new Models.Media();
+                    Media att = new Media();
                     att.name = result.FileName;
                     att.contexttype = result.ContentType;
 
@@ -466,18 +466,18 @@ namespace MivaRio.Views
                         att.filelocation = tempFile;
                     }
 
-                    ObservableCollection<Models.Media> Attachments;
+                    ObservableCollection<Media> Attachments;
                     // The list's ItemsSource is the single store of attachments. It is created on
                     // the first add and reused afterwards, and it must stay an
                     // ObservableCollection of Media for the casts elsewhere.
                     if (MyListView.ItemsSource == null)
                     {
-                        Attachments = new ObservableCollection<Models.Media>();
+                        Attachments = new ObservableCollection<Media>();
                         Attachments.Add(att);
                     }
                     else
                     {
-                        Attachments = (ObservableCollection<Models.Media>)MyListView.ItemsSource;
+                        Attachments = (ObservableCollection<Media>)MyListView.ItemsSource;
                         // A picked file whose name is already in the list is refused and nothing
                         // is added.
                         if ((from x in Attachments where x.name == result.FileName select x).Count() > 0)
@@ -548,7 +548,7 @@ namespace MivaRio.Views
                 return;
             }
             // save the file into local storage
-            Models.Media att = new Models.Media();
+            Media att = new Media();
             att.name = photo.FileName;
             att.contexttype = photo.ContentType;
 
@@ -577,15 +577,15 @@ namespace MivaRio.Views
                 }
             }
 
-            ObservableCollection<Models.Media> atts;
+            ObservableCollection<Media> atts;
             if (MyListView.ItemsSource == null)
             {
-                atts = new ObservableCollection<Models.Media>();
+                atts = new ObservableCollection<Media>();
                 atts.Add(att);
             }
             else
             {
-                atts = (ObservableCollection<Models.Media>)MyListView.ItemsSource;
+                atts = (ObservableCollection<Media>)MyListView.ItemsSource;
 
                 // Unlike the file picker, a duplicate name here only warns, and the photo is still
                 // added.
@@ -654,7 +654,7 @@ namespace MivaRio.Views
                 VideoPath = null;
                 return;
             }
-            Models.Media att = new Models.Media();
+            Media att = new Media();
             att.name = video.FileName;
             att.contexttype = video.ContentType;
 
@@ -680,15 +680,15 @@ namespace MivaRio.Views
             }
 
 
-            ObservableCollection<Models.Media> atts;
+            ObservableCollection<Media> atts;
             if (MyListView.ItemsSource == null)
             {
-                atts = new ObservableCollection<Models.Media>();
+                atts = new ObservableCollection<Media>();
                 atts.Add(att);
             }
             else
             {
-                atts = (ObservableCollection<Models.Media>)MyListView.ItemsSource;
+                atts = (ObservableCollection<Media>)MyListView.ItemsSource;
 
                 // As with photos, a duplicate video name only warns, and the video is still added.
                 if ((from x in atts where x.name == video.FileName select x).Count() > 0)
@@ -709,15 +709,15 @@ namespace MivaRio.Views
             // false when the user picks "Yes", and only then is the item removed.
             if (await DisplayAlert(App.App_Name, AppMessage.Message(MsgType.General, msgGeneral.MsgCode.RecordConfirmDelete), AppMessage.Message(MsgType.General, msgGeneral.MsgCode.MessageNo), AppMessage.Message(MsgType.General, msgGeneral.MsgCode.MessageYes)) == false)
             {
-                Models.Media dlCmp = (Models.Media)((Button)sender).BindingContext;
-                ObservableCollection<Models.Media> Attachments;
+                Media dlCmp = (Media)((Button)sender).BindingContext;
+                ObservableCollection<Media> Attachments;
                 if (MyListView.ItemsSource == null)
                 {
-                    Attachments = new ObservableCollection<Models.Media>();
+                    Attachments = new ObservableCollection<Media>();
                 }
                 else
                 {
-                    Attachments = (ObservableCollection<Models.Media>)MyListView.ItemsSource;
+                    Attachments = (ObservableCollection<Media>)MyListView.ItemsSource;
                 }
 
                 // Removal is by the Media instance bound to the tapped row's button.
@@ -735,7 +735,7 @@ namespace MivaRio.Views
             // Reads the whole attachment stream from its current position into memory, then writes
             // it to local storage under the attachment's name, replacing any existing file. Only
             // attachments that hold a stream in media can be opened this way.
-            Models.Media att = (Models.Media)((Button)sender).BindingContext;
+            Media att = (Media)((Button)sender).BindingContext;
             try
             {
                 var newFile = await PCLStorage.FileSystem.Current.LocalStorage.CreateFileAsync(att.name, PCLStorage.CreationCollisionOption.ReplaceExisting);

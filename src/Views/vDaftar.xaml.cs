@@ -1,7 +1,7 @@
 namespace MivaRio.Views
 {
     using Acr.UserDialogs;
-    using GlobalDatabase;
+    using static MivaRio.GlobalDatabase;
     using Newtonsoft.Json;
     using Plugin.Connectivity;
     using Plugin.Permissions;
@@ -127,7 +127,7 @@ namespace MivaRio.Views
 
                 try
                 {
-                    vResult = await myservices.Result<GALVONEXResult>(WebService.MISARENApiService.requestCodeNew, json);
+                    vResult = await myservices.Result<GALVONEXResult>(WebService.VSPApiService.requestCodeNew, json);
 
                     // A reply with no status is shown as a service outage, the same message as a
                     // thrown exception.
@@ -236,7 +236,7 @@ namespace MivaRio.Views
 
                             try
                             {
-                                vResult = await myservices.Result<GALVONEXResult>(WebService.MISARENApiService.registerNew, json);
+                                vResult = await myservices.Result<GALVONEXResult>(WebService.VSPApiService.registerNew, json);
 
                                 // A reply with no status means the profile could not be saved. The
                                 // page stays open so the user can retry.

@@ -1,12 +1,11 @@
 using Acr.UserDialogs;
 using Newtonsoft.Json;
-using SQLiteDatabase;
+using static MivaRio.SQLiteDatabase;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using MivaRio.Models;
 using MivaRio.ViewModels;
-using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using MivaRio.Models;
 using Newtonsoft.Json;
 using Acr.UserDialogs;
-using SQLiteDatabase;
+using static MivaRio.SQLiteDatabase;
 using Rg.Plugins.Popup.Services;
 using Plugin.Connectivity;
 using MivaRio.ViewModels;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using MivaRio.ServiceProxy.MISARENApiReferences;
 using MivaRio.Models;
 using MivaRio.ViewModels;
 using System.Threading.Tasks;
@@ -11,7 +10,7 @@ using Acr.UserDialogs;
 using Plugin.Connectivity;
 using Plugin.DeviceInfo;
 using System;
-using static SQLiteDatabase;
+using static MivaRio.SQLiteDatabase;
 using SQLite;
 
 namespace MivaRio.Views
@@ -63,7 +62,7 @@ namespace MivaRio.Views
 
             try
             {
-                oResult = await service.Result<GALVONEXResult>(WebService.MISARENApiService.GetProgress, objParams);
+                oResult = await service.Result<GALVONEXResult>(WebService.VSPApiService.GetProgress, objParams);
 
                 if (oResult.status != null)
                 {
@@ -121,7 +120,7 @@ namespace MivaRio.Views
 
             try
             {
-                oResult = await service.Result<GALVONEXResult>(WebService.MISARENApiService.GetPanic, objParams);
+                oResult = await service.Result<GALVONEXResult>(WebService.VSPApiService.GetPanic, objParams);
                 if (oResult == null)
                 {
                     return false;

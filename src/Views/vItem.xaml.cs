@@ -10,7 +10,7 @@ using Plugin.Permissions;
 using Newtonsoft.Json;
 using Xamarin.Forms.Maps;
 using MivaRio.ViewModels;
-using GlobalDatabase;
+using static MivaRio.GlobalDatabase;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Collections;

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Newtonsoft.Json;
-using MivaRio.Resources;
 
 namespace MivaRio.Views
 {
@@ -427,6 +426,44 @@ namespace MivaRio.Views
         /// because the view model reads the language when it is created, and replacing
         /// BindingContext makes the bindings pick up the new text.
         /// </summary>
+        /// <summary>
+        /// Seeds the police offices (contingents with their district headquarters and stations) and
+        /// the about-us records from the data file shipped with the app; fields the file leaves out are
+        /// stored empty. Returns false when a record could not be saved.
+        /// </summary>
+        private bool SetDefaultData()
+        {
+            DefaultData data;
+            using (var reader = new System.IO.StreamReader(typeof(vLogin).Assembly.GetManifestResourceStream("MivaRio.Data.DefaultData.json")))
+            {
+                data = JsonConvert.DeserializeObject<DefaultData>(reader.ReadToEnd());
+            }
+
+            bool saved = true;
+            foreach (var record in data.GL_CONTINGENT) saved &= AppGlobals.GL_CONTINGENT_SAVE(Filled(record)) == 1;
+            foreach (var record in data.GL_DISTRICT) saved &= AppGlobals.GL_DISTRICT_SAVE(Filled(record)) == 1;
+            foreach (var record in data.GL_STATION) saved &= AppGlobals.GL_STATION_SAVE(Filled(record)) == 1;
+            foreach (var record in data.GL_ABOUTUS) saved &= AppGlobals.GL_ABOUTUS_SAVE(Filled(record)) == 1;
+            return saved;
+        }
+
+        private class DefaultData
+        {
+            public List<GlobalDatabase.GL_CONTINGENT> GL_CONTINGENT { get; set; }
+            public List<GlobalDatabase.GL_DISTRICT> GL_DISTRICT { get; set; }
+            public List<GlobalDatabase.GL_STATION> GL_STATION { get; set; }
+            public List<GlobalDatabase.GL_ABOUTUS> GL_ABOUTUS { get; set; }
+        }
+
+        private static T Filled<T>(T record)
+        {
+            foreach (var property in typeof(T).GetProperties())
+            {
+                if (property.PropertyType == typeof(string) && property.GetValue(record) == null) property.SetValue(record, "");
+            }
+            return record;
+        }
+
         private void TapGestureRecognizer_Tapped(object sender, EventArgs e)
         {
             App.Language = "BM";

@@ -1,10 +1,9 @@
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using GlobalDatabase;
+using static MivaRio.GlobalDatabase;
 using Plugin.Connectivity;
 using Acr.UserDialogs;
-using MivaRio.WebRef;
 using Newtonsoft.Json;
 
 namespace MivaRio.Views

@@ -1,5 +1,5 @@
 using Acr.UserDialogs;
-using GlobalDatabase;
+using static MivaRio.GlobalDatabase;
 using Plugin.AudioRecorder;
 using Plugin.Connectivity;
 using Plugin.DeviceInfo;

@@ -1,5 +1,4 @@
 using System;
-using Xamarin.CommunityToolkit.Extensions;
 using Plugin.Connectivity;
 using MivaRio.ViewModels;
 using Xamarin.Forms;

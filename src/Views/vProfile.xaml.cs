@@ -1,10 +1,9 @@
 using System;
 using MivaRio.ViewModels;
-using MivaRio.Lib;
 using System.Collections.Generic;
 using Acr.UserDialogs;
 using System.Linq;
-using GlobalDatabase;
+using static MivaRio.GlobalDatabase;
 using Xamarin.Forms;
 using Xamarin.Forms.Maps;
 using Xamarin.Forms.Xaml;
@@ -192,7 +191,7 @@ namespace MivaRio.Views
 
             try
             {
-                resct = await _webServices.Result<GALVONEXResult>(WebService.MISARENApiService.requestCodeNew, param);
+                resct = await _webServices.Result<GALVONEXResult>(WebService.VSPApiService.requestCodeNew, param);
 
                 // A response with no status is treated the same as a failed call.
                 if (resct.status != null)
@@ -295,7 +294,7 @@ namespace MivaRio.Views
 
                         try
                         {
-                            resct = await _webServices.Result<GALVONEXResult>(WebService.MISARENApiService.updateMember, param);
+                            resct = await _webServices.Result<GALVONEXResult>(WebService.VSPApiService.updateMember, param);
 
                             if (resct.status != null)
                             {

@@ -1,4 +1,4 @@
-using GlobalDatabase;
+using static MivaRio.GlobalDatabase;
 using Newtonsoft.Json;
 using Plugin.Connectivity;
 using Plugin.Permissions;
@@ -418,7 +418,7 @@ namespace MivaRio.Views
             // Location permission is needed before the map opens. If it is refused, openMap is not
             // set.
             var status = await CrossPermissions.Current.RequestPermissionAsync<LocationPermission>();
-            if (status != PermissionStatus.Granted)
+            if (status != Plugin.Permissions.Abstractions.PermissionStatus.Granted)
             {
                 await DisplayAlert(App.App_Name, App.Translate("Sila benarkan akses lokasi di App Permissions sebelum meneruskan."), "Ok");
                 return;

@@ -2,7 +2,6 @@ using System.Net.Http;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Xamarin.CommunityToolkit.Extensions;
 
 using Newtonsoft.Json;
 using MivaRio.ViewModels;
@@ -12,9 +11,6 @@ using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Services;
 using Plugin.DeviceInfo;
 using Acr.UserDialogs;
-using MivaRio.Device;
-using MivaRio.Popups;
-using MivaRio.Helpers;
 using MivaRio.Views;
 
 namespace MivaRio.Views

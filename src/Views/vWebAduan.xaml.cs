@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using Plugin.Permissions;
 using Plugin.Permissions.Abstractions;
 using MivaRio.ViewModels;
-using MivaRio.Services;
 using MivaRio.Models;
 using System.Net.Http;
 using Newtonsoft.Json;
