@@ -81,7 +81,7 @@ namespace MivaRio.Host
             var all = Elements(page).OfType<T>().Where(Visible).ToList();
             var named = all.Where(e => e.StyleId == key).ToList();
             if (named.Count > 0) return named;
-            var exact = all.Where(e => TextOf(e) == key).ToList();
+            var exact = all.Where(e => TextOf(e) == key || (e as InputView)?.Placeholder == key).ToList();
             return exact.Count > 0 ? exact : all.Where(e => TextOf(e)?.Contains(key) == true).ToList();
         });
 
@@ -128,6 +128,15 @@ namespace MivaRio.Host
         {
             var picker = Find<DatePicker>(key);
             platform.Invoke(() => picker.Date = date);
+        }
+
+        /// <summary>A tap on the Shell's tab with the title.</summary>
+        public void TapTab(string title)
+        {
+            var shell = platform.Invoke(() => platform.Top as Shell) ?? throw new InvalidOperationException("no tabs shown");
+            var tab = platform.Invoke(() => shell.CurrentItem.Items.FirstOrDefault(t => t.Title == title))
+                ?? throw new InvalidOperationException($"no tab \"{title}\"");
+            platform.Later(() => shell.CurrentItem.CurrentItem = tab);
         }
 
         /// <summary>A tap on the map at the position.</summary>
@@ -182,8 +191,9 @@ namespace MivaRio.Host
                     var at = words[2].Split(',');
                     TapMap(words[1], double.Parse(at[0], CultureInfo.InvariantCulture), double.Parse(at[1], CultureInfo.InvariantCulture));
                     break;
+                case "tab": TapTab(line.Trim().Substring(4)); break;
                 case "show": return Show();
-                default: return "commands: tap NAME|TEXT, type NAME|TEXT VALUE, pick NAME ITEM, date NAME yyyy-MM-dd, map NAME LAT,LNG, show, quit";
+                default: return "commands: tab TITLE, tap NAME|TEXT, type NAME|TEXT VALUE, pick NAME ITEM, date NAME yyyy-MM-dd, map NAME LAT,LNG, show, quit";
             }
             return null;
         }

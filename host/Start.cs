@@ -14,7 +14,7 @@ namespace MivaRio.Host
     public static class Start
     {
         public const string Usage =
-            "MivaRio.Host [--data FOLDER] [--service http://127.0.0.1:PORT] [--offline] [--deny-permissions]\n" +
+            "MivaRio.Host [--data FOLDER] [--serve | --service http://127.0.0.1:PORT] [--offline] [--deny-permissions]\n" +
             "             [--position LAT,LNG] [--camera FILE] [--answer TEXT=ANSWER]...";
 
         static readonly object started = new object();
@@ -24,6 +24,7 @@ namespace MivaRio.Host
         public static FormsPlatform Run(params string[] args)
         {
             string service = null;
+            bool serve = false;
             for (int i = 0; i < args.Length; i++)
             {
                 string Next() => i + 1 < args.Length ? args[++i] : throw new ArgumentException(args[i] + " needs a value\n" + Usage);
@@ -31,6 +32,7 @@ namespace MivaRio.Host
                 {
                     case "--data": Phone.DataFolder = Next(); break;
                     case "--service": service = Next().TrimEnd('/'); break;
+                    case "--serve": serve = true; break;
                     case "--offline": Phone.Connected = false; break;
                     case "--deny-permissions": Phone.PermissionsGranted = false; break;
                     case "--camera": Phone.CameraFile = Next(); break;
@@ -45,6 +47,8 @@ namespace MivaRio.Host
                     default: throw new ArgumentException("unknown option " + args[i] + "\n" + Usage);
                 }
             }
+
+            if (serve) service = Server.ServiceReplacement.Start(0, System.IO.Path.Combine(Phone.Folder("Service"), "state.json")).Address;
 
             lock (started)
             {

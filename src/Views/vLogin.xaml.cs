@@ -385,9 +385,9 @@ namespace MivaRio.Views
                         }
                         else
                         {
-                            // The offline path pads with twelve zeros instead of nine. Example:
-                            // "1234" gives "DB0000000000001234".
-                            App.IDENTITY_NO = "DB" + ("000000000000" + txtpassword.Text).PadRight(12);
+                            // The same database name as the online login and the automatic
+                            // sign-in: "DB", nine zeros, then the member number.
+                            App.IDENTITY_NO = "DB" + ("000000000" + txtpassword.Text).PadRight(9);
                             App.USER_INFO = AppGlobals.USER_INFO_GET(txtusername.Text);
                             Application.Current.MainPage = App.MyAppShell;
                         }

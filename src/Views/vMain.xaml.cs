@@ -87,11 +87,6 @@ namespace MivaRio.Views
             {
                 btnPanic.IsEnabled = false;
                 GLOBAL_INFO oGinfo = AppGlobals.GLOBAL_INFO_GET(App.USER_INFO.USER_NAME);
-                // The stored password is decrypted before the record is saved again.
-                if (oGinfo.PASSWORD != null)
-                {
-                    oGinfo.PASSWORD = Encryption2020.psDecrypt(oGinfo.PASSWORD);
-                }
                 oGinfo.IS_STAY_ONLINE = 0;
                 AppGlobals.GLOBAL_INFO_SAVE(oGinfo);
                 App.USER_INFO = null;

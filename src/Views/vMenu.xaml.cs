@@ -54,7 +54,6 @@ namespace MivaRio.Views
                                         // This read must come before App.USER_INFO is cleared,
                                         // because it needs the user name.
                                         MivaRio.GlobalDatabase.GLOBAL_INFO lo_get_info = AppGlobals.GLOBAL_INFO_GET(App.USER_INFO.USER_NAME);
-                                        lo_get_info.PASSWORD = MivaRio.Encryption2020.psDecrypt(lo_get_info.PASSWORD);
                                         // Clearing IS_STAY_ONLINE keeps the next start from
                                         // signing in automatically.
                                         lo_get_info.IS_STAY_ONLINE = 0;

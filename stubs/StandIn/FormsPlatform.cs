@@ -118,7 +118,11 @@ namespace StandIn
                     modals.Clear();
                     Show(app.MainPage);
                 };
-                app.PageAppearing += (s, page) => Enable(page);
+                app.PageAppearing += (s, page) =>
+                {
+                    Enable(page);
+                    User.Show("[page] " + page.GetType().Name);
+                };
                 Show(app.MainPage);
                 app.SendStart();
             });
@@ -129,16 +133,32 @@ namespace StandIn
 
         static void Enable(Page page)
         {
-            if (page.IsPlatformEnabled) return;
             page.IsPlatformEnabled = true;
-            User.Show("[page] " + page.GetType().Name);
         }
 
         static void Show(Page page)
         {
             if (page == null) return;
             Enable(page);
+            if (page is Shell shell)
+            {
+                ShowTab(shell);
+                shell.PropertyChanged -= OnTabChanged;
+                shell.PropertyChanged += OnTabChanged;
+            }
             page.SendAppearing();
+        }
+
+        static void OnTabChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == nameof(Shell.CurrentState)) ShowTab((Shell)sender);
+        }
+
+        /// <summary>Creates the page of the Shell's current tab, as the Shell's renderer does.</summary>
+        static void ShowTab(Shell shell)
+        {
+            var content = shell.CurrentItem?.CurrentItem?.CurrentItem;
+            if (content != null) Enable(((IShellContentController)content).GetOrCreateContent());
         }
 
         static void Hide(Page page) => page?.SendDisappearing();

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using MivaRio.Host;
+using MivaRio.Server;
 using StandIn;
 using Xunit;
 
@@ -19,10 +20,54 @@ namespace MivaRio.Tests
         protected readonly string Data = Path.Combine(Path.GetTempPath(), "MivaRio.Tests", Guid.NewGuid().ToString("N"));
         protected Screen Screen;
         protected FormsPlatform Platform;
+        ServiceReplacement service;
+
+        /// <summary>The service replacement, started for this test on a free port.</summary>
+        protected ServiceReplacement Service => service ?? (service = ServiceReplacement.Start());
+
+        /// <summary>Starts the app pointed at the service replacement, the device at a position in Kuala Lumpur.</summary>
+        protected void StartOnline(params string[] args) =>
+            StartApp(new[] { "--service", Service.Address, "--position", "3.139,101.6869" }.Concat(args).ToArray());
+
+        /// <summary>A member the service holds, with a complete profile unless told otherwise.</summary>
+        protected Member AddMember(string name = "ALI", bool complete = true)
+        {
+            var member = new Member
+            {
+                USER_ID = (++Service.Store.LastMemberNumber).ToString(), USER_NAME = name, NAME = complete ? "ALI BIN ABU" : "",
+                IDENTITY_NO = "800101-14-5555", ADDRESS = complete ? "Jalan 1, Kuala Lumpur" : "", EMAIL = "ali@example.com",
+                STATE_CODE = "1013", DISTRICT_CODE = "53", MOBILENO = "0123456789", LAT = "3.139", LNG = "101.6869",
+            };
+            lock (Service.Store) Service.Store.Members.Add(member);
+            return member;
+        }
+
+        /// <summary>The user logs in on the login page: opens the form when it is closed, types the name and number.</summary>
+        protected void LogIn(string name, string number)
+        {
+            Screen.WaitForPage<Views.vLogin>();
+            if (!Screen.FindAll<Xamarin.Forms.Entry>("Masukkan nama ahli anda").Any()) Screen.Tap("LOG MASUK");
+            Screen.WaitFor(() => Screen.FindAll<Xamarin.Forms.Entry>("Masukkan nama ahli anda").Any(), "the login form");
+            Screen.Type("Masukkan nama ahli anda", name);
+            Screen.Type("Masukkan nombor ahli anda", number);
+            Screen.Tap("LOG MASUK");
+        }
+
+        /// <summary>What the service replacement printed: the SMS and e-mail it would send.</summary>
+        protected readonly System.Collections.Generic.List<string> ServicePrinted = new System.Collections.Generic.List<string>();
 
         protected AppTest()
         {
             User.Print = _ => { };
+            User.Answer("Permission Required", "ACCEPT / TERIMA");
+            ServiceReplacement.Print = line => { lock (ServicePrinted) ServicePrinted.Add(line); };
+        }
+
+        /// <summary>The TAC code the service sent by SMS to the phone number.</summary>
+        protected string TacSentTo(string phone)
+        {
+            Screen.WaitForDialog("Kod TAC telah dihantar");
+            lock (Service.Store) return Service.Store.Tacs.Single(t => t.Phone == phone).Code;
         }
 
         /// <summary>Starts the app as a new process does: the app's static state gone, the data folder kept.</summary>
@@ -46,6 +91,7 @@ namespace MivaRio.Tests
             Phone.Position = null;
             Phone.CameraFile = null;
             Phone.Opened.Clear();
+            service?.Stop();
             Assert.Empty(crashes);
         }
     }
