@@ -86,7 +86,7 @@ namespace MivaRio.Host
         });
 
         public T Find<T>(string key) where T : Element =>
-            FindAll<T>(key).FirstOrDefault() ?? throw new InvalidOperationException($"{Page?.GetType().Name} shows no {typeof(T).Name} \"{key}\"");
+            FindAll<T>(key).FirstOrDefault() ?? throw new InvalidOperationException($"no {typeof(T).Name} \"{key}\" on {Show()}");
 
         public void Tap(string key, int index = 0)
         {

@@ -33,8 +33,8 @@ namespace MivaRio.ViewModels
 
         /// <summary>
         /// async void, so the constructor returns before data loads and exceptions cannot be
-        /// awaited. Media and Announcement stay null until the download finishes, and setting them
-        /// raises no change notice here.
+        /// awaited. Media and Announcement stay null until the download finishes; setting them
+        /// then tells the bound views.
         /// </summary>
         public async void CreateMainView()
         {
@@ -77,6 +77,8 @@ namespace MivaRio.ViewModels
 
             this.Media = media;
             this.Announcement = announcement;
+            OnPropertyChanged(nameof(Media));
+            OnPropertyChanged(nameof(Announcement));
 
             #endregion
 

@@ -326,6 +326,8 @@ namespace MivaRio.Views
                                 await SyncDataAnnouncement();
                                 await SyncDataAdvertisement();
                                 await SyncDataLanguageTranslate();
+                                // The home page's view model is built again from the synced data.
+                                App.MainMenu = new ViewModels.vmMain();
 
                                 dlg.Title = App.Translate("Tengah masuk Laman Utama ...");
                                 dlg.PercentComplete = 100;

@@ -18,10 +18,11 @@ namespace MivaRio.Server
         static readonly string[] refNoPrefixes = { "", "BK", "PN", "AD" };
 
         readonly WebApplication web;
-        readonly ReferenceData data;
         readonly string folder;
 
         public Store Store { get; }
+        /// <summary>The reference data read from data.json.</summary>
+        public ReferenceData Data { get; }
         /// <summary>The base address, e.g. http://127.0.0.1:5080.</summary>
         public string Address { get; private set; }
         public static Action<string> Print = Console.WriteLine;
@@ -30,7 +31,7 @@ namespace MivaRio.Server
         {
             this.folder = folder;
             Store = Store.Open(stateFile);
-            data = JsonSerializer.Deserialize<ReferenceData>(File.ReadAllText(Path.Combine(folder, "data.json")));
+            Data = JsonSerializer.Deserialize<ReferenceData>(File.ReadAllText(Path.Combine(folder, "data.json")));
             var builder = WebApplication.CreateSlimBuilder();
             builder.Logging.ClearProviders();
             builder.WebHost.UseUrls($"http://127.0.0.1:{port}");
@@ -110,13 +111,13 @@ namespace MivaRio.Server
                 case "registerNew": return Register(body);
                 case "updateMember": return Update(body);
                 case "semak": return Check(Field(body, "phoneno"), Field(body, "email"));
-                case "GetLanguageTranslate": return Changed(data.Translations, Since(body));
-                case "GetAnnouncement": return Changed(data.Announcements, Since(body));
+                case "GetLanguageTranslate": return Changed(Data.Translations, Since(body));
+                case "GetAnnouncement": return Changed(Data.Announcements, Since(body));
                 case "GetAdvertisement": return Reply(true, "", new object[0]);
-                case "GetState": return Reply(true, "", data.States);
-                case "GetStateDistrict": return Reply(true, "", data.Districts);
-                case "getLatestAppVersion": return Reply(true, data.LatestBuild);
-                case "getLatestAppVersionIOS": return Reply(true, data.LatestBuildIOS);
+                case "GetState": return Reply(true, "", Data.States);
+                case "GetStateDistrict": return Reply(true, "", Data.Districts);
+                case "getLatestAppVersion": return Reply(true, Data.LatestBuild);
+                case "getLatestAppVersionIOS": return Reply(true, Data.LatestBuildIOS);
                 case "loadImagePath": return Reply(true, "", Directory.GetFiles(Path.Combine(folder, "Banners")).Select(Path.GetFileName).OrderBy(n => n).ToList());
                 case "downloadImagefromPath":
                     var name = Field(body, "filename");
@@ -128,7 +129,7 @@ namespace MivaRio.Server
                 case "sendAduanNew": return Submit(body, 3, DistrictState(Field(body, "ipdID")));
                 case "sendBalikKgNew": return Submit(body, 1, DistrictState(Field(body, "ipdID")));
                 case "sendPanic":
-                    var state = data.States.FirstOrDefault(s => Text(s, "keyword") != "" && Text(s, "keyword") == Field(body, "code"));
+                    var state = Data.States.FirstOrDefault(s => Text(s, "keyword") != "" && Text(s, "keyword") == Field(body, "code"));
                     return Submit(body, 2, state.ValueKind == JsonValueKind.Undefined ? 0 : state.GetProperty("IpkId").GetInt32());
                 case "GetAduan": return Cases(body, 3);
                 case "GetBalikKampung": return Cases(body, 1);
@@ -214,7 +215,7 @@ namespace MivaRio.Server
 
         int DistrictState(string districtId)
         {
-            var district = data.Districts.FirstOrDefault(d => d.GetProperty("IpdID").GetInt32().ToString() == districtId);
+            var district = Data.Districts.FirstOrDefault(d => d.GetProperty("IpdID").GetInt32().ToString() == districtId);
             return district.ValueKind == JsonValueKind.Undefined ? 0 : district.GetProperty("IpkID").GetInt32();
         }
 
