@@ -201,7 +201,7 @@ namespace MivaRio.Views
                 return;
             }
             // Only empty strings are rejected here. A null Text is not caught by this check.
-            if (this.txtAddress.Text == "" || this.ddlState.SelectedIndex == -1 || this.ddlDistrict.SelectedIndex == -1 || this.txtComplaint.Text == "")
+            if (string.IsNullOrEmpty(this.txtAddress.Text) || this.ddlState.SelectedIndex == -1 || this.ddlDistrict.SelectedIndex == -1 || string.IsNullOrEmpty(this.txtComplaint.Text))
             {
                 await DisplayAlert(App.App_Name, App.Translate("Sila isikan semua maklumat."), "Ok");
             }

@@ -134,6 +134,22 @@ namespace StandIn
         static void Enable(Page page)
         {
             page.IsPlatformEnabled = true;
+            foreach (var scrollView in Descendants(page).OfType<IScrollViewController>())
+            {
+                scrollView.ScrollToRequested -= Scroll;
+                scrollView.ScrollToRequested += Scroll;
+            }
+        }
+
+        internal static IEnumerable<Element> Descendants(Element element) =>
+            ((IElementController)element).LogicalChildren.SelectMany(child => new[] { child }.Concat(Descendants(child)));
+
+        /// <summary>Scrolls at once, as a renderer does when it is told not to animate.</summary>
+        static void Scroll(object sender, ScrollToRequestedEventArgs e)
+        {
+            var scrollView = (IScrollViewController)sender;
+            if (e.Mode == ScrollToMode.Position) scrollView.SetScrolledPosition(e.ScrollX, e.ScrollY);
+            scrollView.SendScrollFinished();
         }
 
         static void Show(Page page)

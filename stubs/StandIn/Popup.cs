@@ -31,8 +31,8 @@ namespace Rg.Plugins.Popup.Services
             page.Parent = Application.Current;
             page.IsPlatformEnabled = true;
             page.SendAppearing();
-            var buttons = Descendants(page).OfType<Button>().ToList();
-            var answer = User.Choose("popup", page.Title, string.Join(" ", Descendants(page).OfType<Label>().Select(l => l.Text)),
+            var buttons = FormsPlatform.Descendants(page).OfType<Button>().ToList();
+            var answer = User.Choose("popup", page.Title, string.Join(" ", FormsPlatform.Descendants(page).OfType<Label>().Select(l => l.Text)),
                 buttons.Select(b => b.Text).FirstOrDefault(), buttons.Select(b => b.Text).ToArray());
             FormsPlatform.Current.Later(() => buttons.FirstOrDefault(b => b.Text == answer)?.SendClicked());
             return Task.CompletedTask;
@@ -48,9 +48,6 @@ namespace Rg.Plugins.Popup.Services
             }
             return Task.CompletedTask;
         }
-
-        static IEnumerable<Element> Descendants(Element element) =>
-            ((IElementController)element).LogicalChildren.SelectMany(child => new[] { child }.Concat(Descendants(child)));
     }
 }
 

@@ -141,13 +141,18 @@ namespace Xamarin.Essentials
 
     static class Capture
     {
-        public static FileResult Take(string what) =>
-            Copy("Camera") ?? throw new FeatureNotSupportedException($"This phone has no camera to take a {what}.");
+        static int count;
 
-        public static FileResult Copy(string folder)
+        /// <summary>A capture is named as a camera names it: its kind and a number of its own.</summary>
+        public static FileResult Take(string what) =>
+            Copy("Camera", $"{what}_{count + 1:D4}{Path.GetExtension(Phone.CameraFile)}")
+            ?? throw new FeatureNotSupportedException($"This phone has no camera to take a {what}.");
+
+        /// <summary>Each pick or capture is a copy of its own, as the device hands it.</summary>
+        public static FileResult Copy(string folder, string name = null)
         {
             if (Phone.CameraFile == null) return null;
-            var copy = Path.Combine(Phone.Folder(folder), Path.GetFileName(Phone.CameraFile));
+            var copy = Path.Combine(Phone.Folder(Path.Combine(folder, (++count).ToString())), name ?? Path.GetFileName(Phone.CameraFile));
             File.Copy(Phone.CameraFile, copy, true);
             User.Show($"[{folder.ToLowerInvariant()}] {copy}");
             return new FileResult(copy);

@@ -36,9 +36,22 @@ namespace MivaRio.Tests
             {
                 USER_ID = (++Service.Store.LastMemberNumber).ToString(), USER_NAME = name, NAME = complete ? "ALI BIN ABU" : "",
                 IDENTITY_NO = "800101-14-5555", ADDRESS = complete ? "Jalan 1, Kuala Lumpur" : "", EMAIL = "ali@example.com",
-                STATE_CODE = "1013", DISTRICT_CODE = "53", MOBILENO = "0123456789", LAT = "3.139", LNG = "101.6869",
+                STATE_CODE = "1013", DISTRICT_CODE = "37", MOBILENO = "0123456789", LAT = "3.139", LNG = "101.6869",
             };
             lock (Service.Store) Service.Store.Members.Add(member);
+            return member;
+        }
+
+        /// <summary>A picture on the phone, the one its camera and file picker hand a copy of.</summary>
+        protected static readonly string Picture = Path.Combine(AppContext.BaseDirectory, "Data", "rumah.png");
+
+        /// <summary>Starts the app online and logs in as a member with a complete profile; returns the member.</summary>
+        protected Member LogInAsMember(params string[] args)
+        {
+            var member = AddMember();
+            StartOnline(args);
+            LogIn("ALI", member.USER_ID);
+            Screen.WaitForPage<Views.vMain>();
             return member;
         }
 
