@@ -61,7 +61,9 @@ namespace MivaRio.Host
         {
             switch (element)
             {
-                case Button button: return button.Text;
+                case Button button: return string.IsNullOrEmpty(button.Text) ? FileOf(button.ImageSource) : button.Text;
+                case Image image: return FileOf(image.Source);
+                case ImageButton image: return FileOf(image.Source);
                 case Label label: return label.Text;
                 case Entry entry: return string.IsNullOrEmpty(entry.Text) ? entry.Placeholder : entry.Text;
                 case Editor editor: return string.IsNullOrEmpty(editor.Text) ? editor.Placeholder : editor.Text;
@@ -70,6 +72,8 @@ namespace MivaRio.Host
                 default: return null;
             }
         }
+
+        static string FileOf(ImageSource source) => (source as FileImageSource)?.File;
 
         static bool Visible(Element element) =>
             !(element is VisualElement visual) || (visual.IsVisible && (element.Parent == null || Visible(element.Parent)));
@@ -130,13 +134,17 @@ namespace MivaRio.Host
             platform.Invoke(() => picker.Date = date);
         }
 
-        /// <summary>A tap on the Shell's tab with the title.</summary>
+        /// <summary>A tap on the tab with the title or icon: one of the page's own tabs, else one of the Shell's.</summary>
         public void TapTab(string title)
         {
-            var shell = platform.Invoke(() => platform.Top as Shell) ?? throw new InvalidOperationException("no tabs shown");
-            var tab = platform.Invoke(() => shell.CurrentItem.Items.FirstOrDefault(t => t.Title == title))
-                ?? throw new InvalidOperationException($"no tab \"{title}\"");
-            platform.Later(() => shell.CurrentItem.CurrentItem = tab);
+            platform.Invoke(() =>
+            {
+                if (Page.Parent is TabbedPage tabs && tabs.Children.FirstOrDefault(t => t.Title == title || FileOf(t.IconImageSource) == title) is Page page)
+                    platform.Later(() => tabs.CurrentPage = page);
+                else if (platform.Top is Shell shell && shell.CurrentItem.Items.FirstOrDefault(t => t.Title == title) is ShellSection section)
+                    platform.Later(() => shell.CurrentItem.CurrentItem = section);
+                else throw new InvalidOperationException($"no tab \"{title}\"");
+            });
         }
 
         /// <summary>A tap on the map at the position.</summary>

@@ -134,11 +134,24 @@ namespace StandIn
         static void Enable(Page page)
         {
             page.IsPlatformEnabled = true;
+            if (page is TabbedPage tabs)
+            {
+                tabs.CurrentPageChanged -= ChangeTab;
+                tabs.CurrentPageChanged += ChangeTab;
+            }
             foreach (var scrollView in Descendants(page).OfType<IScrollViewController>())
             {
                 scrollView.ScrollToRequested -= Scroll;
                 scrollView.ScrollToRequested += Scroll;
             }
+        }
+
+        /// <summary>A tab of a TabbedPage is shown as its renderer shows it: the others disappear, it appears.</summary>
+        static void ChangeTab(object sender, EventArgs e)
+        {
+            var tabs = (TabbedPage)sender;
+            foreach (var tab in tabs.Children.Where(t => t != tabs.CurrentPage)) tab.SendDisappearing();
+            tabs.CurrentPage?.SendAppearing();
         }
 
         internal static IEnumerable<Element> Descendants(Element element) =>
