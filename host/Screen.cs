@@ -92,10 +92,14 @@ namespace MivaRio.Host
         public T Find<T>(string key) where T : Element =>
             FindAll<T>(key).FirstOrDefault() ?? throw new InvalidOperationException($"no {typeof(T).Name} \"{key}\" on {Show()}");
 
+        static bool Tappable(Element e) => e is Button || e is ImageButton || e is CheckBox || e is RadioButton
+            || (e is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any());
+
+        /// <summary>Taps what shows the key: the tap goes to it, or to the nearest element holding it that takes taps.</summary>
         public void Tap(string key, int index = 0)
         {
-            var element = FindAll<Element>(key).Where(e => e is Button || e is ImageButton || e is CheckBox || e is RadioButton
-                || (e is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any())).Skip(index).FirstOrDefault()
+            Element TapTarget(Element e) => e == null || Tappable(e) ? e : TapTarget(e.Parent);
+            var element = FindAll<Element>(key).Select(TapTarget).Where(e => e != null).Distinct().Skip(index).FirstOrDefault()
                 ?? throw new InvalidOperationException($"{Page?.GetType().Name} shows nothing to tap as \"{key}\"");
             if (!platform.Invoke(() => ((VisualElement)element).IsEnabled)) throw new InvalidOperationException($"\"{key}\" is disabled");
             platform.Later(() =>

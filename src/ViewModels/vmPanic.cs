@@ -17,7 +17,7 @@ namespace MivaRio.ViewModels
 
         public MAPINFO MAP { get; set; }
 
-        public string TITLE { get; set; }
+        public string TITLE { get => Title; set => Title = value; }
         string address ;
         /// <summary>
         /// Stored text uses "|" between address lines; the getter shows each one on its own line. A

@@ -1,5 +1,5 @@
 // Stand-in for Xamarin.CommunityToolkit's Expander: one child, a layout holding the header and the
-// content; the content is visible only while expanded.
+// content; the content is visible only while expanded, and a tap on the header expands or collapses it.
 using Xamarin.Forms;
 
 [assembly: XmlnsDefinition("http://xamarin.com/schemas/2020/toolkit", "Xamarin.CommunityToolkit.UI.Views")]
@@ -18,7 +18,13 @@ namespace Xamarin.CommunityToolkit.UI.Views
         public View Header
         {
             get => header;
-            set { if (header != null) box.Children.Remove(header); header = value; box.Children.Insert(0, value); }
+            set
+            {
+                if (header != null) box.Children.Remove(header);
+                header = value;
+                header.GestureRecognizers.Add(new TapGestureRecognizer { Command = new Command(() => IsExpanded = !IsExpanded) });
+                box.Children.Insert(0, value);
+            }
         }
 
         public View Content
