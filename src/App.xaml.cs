@@ -298,14 +298,16 @@ namespace MivaRio {
         }
 
         private static SQLiteDatabase database;
+        private static string databaseName;
         public static SQLiteDatabase Database
         {
             get {
                 // Stays null until IDENTITY_NO is non-empty. The first read after that opens the
-                // per-user database, and it is then kept for the rest of the process even if
-                // IDENTITY_NO changes.
-                if (database == null && !String.IsNullOrEmpty(App.IDENTITY_NO)) {
+                // per-user database, and it is opened again when IDENTITY_NO changes, e.g. when
+                // another member logs in.
+                if (databaseName != App.IDENTITY_NO && !String.IsNullOrEmpty(App.IDENTITY_NO)) {
                     database = new SQLiteDatabase(App.IDENTITY_NO);
+                    databaseName = App.IDENTITY_NO;
                 }
                 return database;
             }

@@ -66,6 +66,25 @@ namespace MivaRio.Tests
         }
 
         [Fact]
+        public void AnotherMemberLoggingInOnThePhoneSeesOnlyTheirOwnCases()
+        {
+            var member = LogInAsMember();
+            var other = AddMember("ABU");
+            Send(WebService.VSPApiService.sendAduanNew, member.USER_ID, "Lampu jalan rosak");
+            OpenInbox();
+            Refresh();
+            Assert.Single(References());
+            Screen.TapTab("Menu");
+            User.Answer("Pastikan anda log keluar?", "Ya");
+            Screen.Tap("Log Keluar");
+
+            LogIn("ABU", other.USER_ID);
+            Screen.WaitForPage<vMain>();
+            OpenInbox();
+            Assert.Empty(References());
+        }
+
+        [Fact]
         public void TheProgressOfACaseIsListed()
         {
             var member = LogInAsMember();
