@@ -55,6 +55,17 @@ namespace MivaRio.Tests
             return member;
         }
 
+        /// <summary>On the map page now shown, the user taps the point and chooses it; back on the form page TForm, its latitude shows.</summary>
+        protected void PickOnMap<TForm>(double latitude, double longitude) where TForm : Xamarin.Forms.Page
+        {
+            Screen.TapMap("MyMap", latitude, longitude);
+            var address = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}, {1}", latitude, longitude);
+            Screen.WaitFor(() => Screen.Find<Xamarin.Forms.Label>("lbladdress").Text == address, "the plotted address");
+            Screen.Tap("Pilih");
+            Screen.WaitForPage<TForm>();
+            Screen.WaitFor(() => Screen.Find<Xamarin.Forms.Entry>("txtLatitude").Text == latitude.ToString(), "the plotted point");
+        }
+
         /// <summary>The user logs in on the login page: opens the form when it is closed, types the name and number.</summary>
         protected void LogIn(string name, string number)
         {

@@ -20,11 +20,7 @@ namespace MivaRio.Tests
             Screen.WaitFor(() => Screen.Find<Entry>("txtLatitude").Text == "3.139", "the device position");
             Screen.Tap("Dapatkan Koordinat Lokasi Kejadian");
             Screen.WaitForPage<vMAP>();
-            Screen.TapMap("MyMap", 3.15, 101.7);
-            Screen.WaitFor(() => Screen.Find<Label>("lbladdress").Text == "3.15, 101.7", "the plotted address");
-            Screen.Tap("Pilih");
-            Screen.WaitForPage<vAduan>();
-            Screen.WaitFor(() => Screen.Find<Entry>("txtLatitude").Text == "3.15", "the plotted point");
+            PickOnMap<vAduan>(3.15, 101.7);
         }
 
         [Fact]

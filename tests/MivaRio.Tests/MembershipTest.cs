@@ -43,11 +43,7 @@ namespace MivaRio.Tests
             Screen.WaitForPage<vMAPHome>();
             Screen.Tap("Pilih");
             Screen.WaitForDialog("Sila plot lokasi pada peta");
-            Screen.TapMap("MyMap", 3.07, 101.52);
-            Screen.WaitFor(() => Screen.Find<Label>("lbladdress").Text == "3.07, 101.52", "the address of the plotted point");
-            Screen.Tap("Pilih");
-            Screen.WaitForPage<vDaftar>();
-            Screen.WaitFor(() => Screen.Find<Entry>("txtLatitude").Text == "3.07", "the plotted latitude");
+            PickOnMap<vDaftar>(3.07, 101.52);
 
             Screen.Type("txtAddress", "No 2, Jalan Kebun, Shah Alam");
             Screen.Pick("ddlState", "Selangor");

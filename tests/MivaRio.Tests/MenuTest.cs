@@ -34,11 +34,7 @@ namespace MivaRio.Tests
             OpenProfile();
             Screen.Tap("Dapatkan Koordinat Lokasi Sekarang");
             Screen.WaitForPage<vMAPHome>();
-            Screen.TapMap("MyMap", 3.2, 101.65);
-            Screen.WaitFor(() => Screen.Find<Label>("lbladdress").Text == "3.2, 101.65", "the plotted address");
-            Screen.Tap("Pilih");
-            Screen.WaitForPage<vProfile>();
-            Screen.WaitFor(() => Screen.Find<Entry>("txtLatitude").Text == "3.2", "the plotted point");
+            PickOnMap<vProfile>(3.2, 101.65);
             Screen.Type("txtAddress", "No 5, Jalan Sentul");
             Screen.Pick("ddlState", "Kuala Lumpur");
             Screen.Pick("ddlDistrict", "Sentul");
