@@ -107,7 +107,7 @@ namespace MivaRio.Server
                 case "GetUserInfo":
                     var member = Member(Field(body, "MemberName"), Field(body, "MemberID"));
                     return member != null ? Reply(true, "", member) : Refuse("Ahli tidak wujud.");
-                case "requestCodeNew": return IssueTac(Field(body, "phoneno"), Field(body, "email"));
+                case "requestCodeNew": return IssueTac(Field(body, "phoneno"));
                 case "registerNew": return Register(body);
                 case "updateMember": return Update(body);
                 case "semak": return Check(Field(body, "phoneno"), Field(body, "email"));
@@ -148,10 +148,10 @@ namespace MivaRio.Server
         Member Member(string name, string number) =>
             Store.Members.FirstOrDefault(m => m.USER_NAME == name.Trim().ToUpperInvariant() && m.USER_ID == number.Trim());
 
-        IResult IssueTac(string phone, string email)
+        IResult IssueTac(string phone)
         {
             if (phone.Trim() == "") return Refuse("Sila isikan nombor telefon bimbit.");
-            var tac = new Tac { Phone = phone.Trim(), Email = email.Trim(), Code = RandomNumberGenerator.GetInt32(0, 1000000).ToString("D6"), Expires = DateTime.Now.AddMinutes(10) };
+            var tac = new Tac { Phone = phone.Trim(), Code = RandomNumberGenerator.GetInt32(0, 1000000).ToString("D6"), Expires = DateTime.Now.AddMinutes(10) };
             Store.Tacs.RemoveAll(t => t.Phone == tac.Phone);
             Store.Tacs.Add(tac);
             Print($"SMS to {tac.Phone}: Kod TAC anda ialah {tac.Code}. Sah selama 10 minit.");

@@ -23,7 +23,6 @@ namespace MivaRio.Server
     public class Tac
     {
         public string Phone { get; set; }
-        public string Email { get; set; }
         public string Code { get; set; }
         public DateTime Expires { get; set; }
     }

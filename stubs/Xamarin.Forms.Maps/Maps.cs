@@ -67,14 +67,9 @@ namespace Xamarin.Forms.Maps
         public string Address { get; set; }
         public PinType Type { get; set; }
         public Position Position { get => (Position)GetValue(PositionProperty); set => SetValue(PositionProperty, value); }
+#pragma warning disable CS0067 // raised by a map renderer, which the stand-in has none of
         public event EventHandler<PinClickedEventArgs> MarkerClicked;
-
-        public bool SendMarkerClick()
-        {
-            var args = new PinClickedEventArgs();
-            MarkerClicked?.Invoke(this, args);
-            return args.HideInfoWindow;
-        }
+#pragma warning restore CS0067
     }
 
     public class MapClickedEventArgs : EventArgs
