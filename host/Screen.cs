@@ -69,6 +69,7 @@ namespace MivaRio.Host
                 case Editor editor: return string.IsNullOrEmpty(editor.Text) ? editor.Placeholder : editor.Text;
                 case Picker picker: return picker.SelectedItem?.ToString() ?? picker.Title;
                 case RadioButton radio: return radio.Content?.ToString();
+                case WebView web: return (web.Source as UrlWebViewSource)?.Url;
                 default: return null;
             }
         }
@@ -195,7 +196,7 @@ namespace MivaRio.Host
             var words = line.Trim().Split(new[] { ' ' }, 3);
             switch (words[0])
             {
-                case "tap": Tap(words[1]); break;
+                case "tap": Tap(line.Trim().Substring(4)); break;
                 case "type": Type(words[1], words.Length > 2 ? words[2] : ""); break;
                 case "pick": Pick(words[1], words[2]); break;
                 case "date": Date(words[1], DateTime.ParseExact(words[2], "yyyy-MM-dd", CultureInfo.InvariantCulture)); break;

@@ -200,7 +200,7 @@ namespace MivaRio.Views
                 await DisplayAlert(App.App_Name, App.Translate("Sila plot lokasi kejadian pada Dapatkan Koordinat Lokasi Kejadian"), "Ok");
                 return;
             }
-            // Only empty strings are rejected here. A null Text is not caught by this check.
+            // An empty or untouched (null) field, or no state or district picked, is rejected here.
             if (string.IsNullOrEmpty(this.txtAddress.Text) || this.ddlState.SelectedIndex == -1 || this.ddlDistrict.SelectedIndex == -1 || string.IsNullOrEmpty(this.txtComplaint.Text))
             {
                 await DisplayAlert(App.App_Name, App.Translate("Sila isikan semua maklumat."), "Ok");

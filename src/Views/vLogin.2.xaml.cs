@@ -422,11 +422,6 @@ namespace MivaRio.Views
             return true;
         }
         /// <summary>
-        /// Language taps set App.Language first and then build a new view model. The order matters
-        /// because the view model reads the language when it is created, and replacing
-        /// BindingContext makes the bindings pick up the new text.
-        /// </summary>
-        /// <summary>
         /// Seeds the police offices (contingents with their district headquarters and stations) and
         /// the about-us records from the data file shipped with the app; fields the file leaves out are
         /// stored empty. Returns false when a record could not be saved.
@@ -464,6 +459,11 @@ namespace MivaRio.Views
             return record;
         }
 
+        /// <summary>
+        /// Language taps set App.Language first and then build a new view model. The order matters
+        /// because the view model reads the language when it is created, and replacing
+        /// BindingContext makes the bindings pick up the new text.
+        /// </summary>
         private void TapGestureRecognizer_Tapped(object sender, EventArgs e)
         {
             App.Language = "BM";
