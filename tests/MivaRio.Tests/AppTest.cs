@@ -25,9 +25,15 @@ namespace MivaRio.Tests
         /// <summary>The service replacement, started for this test on a free port.</summary>
         protected ServiceReplacement Service => service ?? (service = ServiceReplacement.Start());
 
-        /// <summary>Starts the app pointed at the service replacement, the device at a position in Kuala Lumpur.</summary>
-        protected void StartOnline(params string[] args) =>
+        /// <summary>
+        /// Starts the app pointed at the service replacement, the device at a position in Kuala Lumpur, and
+        /// waits for the translations that App() downloads without waiting, as a user's first look would.
+        /// </summary>
+        protected void StartOnline(params string[] args)
+        {
             StartApp(new[] { "--service", Service.Address, "--position", "3.139,101.6869" }.Concat(args).ToArray());
+            Screen.WaitFor(() => App.Translate("SendOTP") != "SendOTP", "the translations");
+        }
 
         /// <summary>A member the service holds, with a complete profile unless told otherwise.</summary>
         protected Member AddMember(string name = "ALI", bool complete = true)
