@@ -102,7 +102,7 @@ namespace MivaRio.Host
             Element TapTarget(Element e) => e == null || Tappable(e) ? e : TapTarget(e.Parent);
             var element = FindAll<Element>(key).Select(TapTarget).Where(e => e != null).Distinct().Skip(index).FirstOrDefault()
                 ?? throw new InvalidOperationException($"{Page?.GetType().Name} shows nothing to tap as \"{key}\"");
-            if (!platform.Invoke(() => ((VisualElement)element).IsEnabled)) throw new InvalidOperationException($"\"{key}\" is disabled");
+            platform.Invoke(() => Enabled((VisualElement)element, key));
             platform.Later(() =>
             {
                 switch (element)
@@ -119,7 +119,13 @@ namespace MivaRio.Host
         public void Type(string key, string text)
         {
             var element = Find<InputView>(key);
-            platform.Invoke(() => element.Text = text);
+            platform.Invoke(() => { Enabled(element, key); element.Text = text; });
+        }
+
+        /// <summary>A disabled control takes no tap, text or pick from the user.</summary>
+        static void Enabled(VisualElement element, string key)
+        {
+            if (!element.IsEnabled) throw new InvalidOperationException($"\"{key}\" is disabled");
         }
 
         public void Pick(string key, string item)
@@ -127,6 +133,7 @@ namespace MivaRio.Host
             var picker = Find<Picker>(key);
             platform.Invoke(() =>
             {
+                Enabled(picker, key);
                 var index = picker.Items.IndexOf(item);
                 if (index < 0) throw new InvalidOperationException($"{key} offers no \"{item}\" but {string.Join(", ", picker.Items)}");
                 picker.SelectedIndex = index;

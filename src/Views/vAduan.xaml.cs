@@ -77,21 +77,31 @@ namespace MivaRio.Views
                     {
                         Geocoder geoCoder = new Geocoder();
                         Position position = new Position(App.LatitudeMap, App.LongitudeMap);
-                        var possibleAddresses = await geoCoder.GetAddressesForPositionAsync(position);
-                        string Address = possibleAddresses.FirstOrDefault();
+                        // A failed lookup keeps the plotted point with no address, and the address
+                        // is then left open for the user to type.
+                        string Address = null;
+                        try
+                        {
+                            var possibleAddresses = await geoCoder.GetAddressesForPositionAsync(position);
+                            Address = possibleAddresses.FirstOrDefault();
+                        }
+                        catch (Exception ex)
+                        {
+
+                        }
 
                         txtLatitude.Text = App.LatitudeMap.ToString();
                         txtLongitude.Text = App.LongitudeMap.ToString();
                         txtAddress.Text = Address;
-                        txtAddress.IsEnabled = false;
+                        txtAddress.IsEnabled = Address == null;
 
                         for (int i = 0; i < ddlState.Items.Count; i++)
                         {
                             // State and district are picked by case-insensitive substring match of
                             // their names against the geocoded address. The loop does not stop at
                             // the first state match, so the last matching state in the list wins.
-                            // A match also locks both pickers and the address against editing.
-                            if (Address.ToString().ToUpper().Contains(ddlState.Items[i].ToString().ToUpper()))
+                            // A match also locks both pickers against editing.
+                            if (Address != null && Address.ToUpper().Contains(ddlState.Items[i].ToString().ToUpper()))
                             {
                                 ddlState.SelectedIndex = i;
                                 // The handler is called directly so ddlDistrict is refilled for
@@ -272,11 +282,13 @@ namespace MivaRio.Views
 
                                             bool Result = await UploadAtt(result.noaduan);
                                             dlg.PercentComplete = 70;
-                                            // A failed upload leaves the form filled and shows no
-                                            // success message. The complaint has already been
-                                            // recorded on the server at this point.
+                                            // A failed upload leaves the form filled. The complaint
+                                            // has already been recorded on the server at this
+                                            // point, so the user is told its number, not to send
+                                            // it again.
                                             if (Result == false)
                                             {
+                                                await DisplayAlert(App.App_Name, App.Translate("Aduan telah dihantar tetapi lampiran gagal dimuat naik.") + " " + result.noaduan, AppMessage.Message(MsgType.General, msgGeneral.MsgCode.MessageOk));
                                                 return;
                                             }
                                             dlg.PercentComplete = 90;
@@ -284,11 +296,16 @@ namespace MivaRio.Views
 
                                             // The form is cleared only after both the complaint
                                             // and its attachments succeed. The coordinates fall
-                                            // back to the device location, and the attachment list
-                                            // gets a fresh empty collection.
+                                            // back to the device location, the next complaint needs
+                                            // its own plot, the fields a plot locked are open again,
+                                            // and the attachment list gets a fresh empty collection
+                                            // once the sent files are closed.
                                             ddlState.SelectedIndex = -1;
                                             ddlDistrict.ItemsSource = new List<string>();
                                             txtAddress.Text = string.Empty;
+                                            IsPlotMap = false;
+                                            txtAddress.IsEnabled = ddlState.IsEnabled = ddlDistrict.IsEnabled = true;
+                                            foreach (var sent in (IEnumerable<Media>)MyListView.ItemsSource ?? new Media[0]) sent.media?.Dispose();
                                             txtLatitude.Text = App.Latitude;
                                             txtLongitude.Text = App.Longitude;
                                             txtComplaint.Text = string.Empty;
@@ -350,10 +367,9 @@ namespace MivaRio.Views
                 // The timestamp omits the hour and is shared by every file in the same second, so
                 // the counter i is what keeps the names apart within one upload.
                 string newName = App.GLOBAL_INFO.LOGIN_NAME + '_' + DateTime.Now.ToString("yyyyMMddmmss");
-                // The extension is the part after the first dot in the last six characters of the
-                // name. For example, "IMG_0001.jpeg" gives "1.jpeg", so the extension is "jpeg". A
-                // name shorter than six characters, or with no dot in its last six, throws here.
-                string extensionFile = '_' + "comp" + i + '.' + a.name.Substring(a.name.Length - 6).Split('.')[1];
+                // Only the extension of the picked name is kept, for example "jpeg" of
+                // "IMG_0001.jpeg"; a name without one gives an empty extension.
+                string extensionFile = '_' + "comp" + i + '.' + Path.GetExtension(a.name).TrimStart('.');
                 string fileName = newName + extensionFile;
                 medias.Add(new Media
                 {
@@ -456,9 +472,10 @@ namespace MivaRio.Views
                     {
                         string localAppData = Xamarin.Essentials.FileSystem.CacheDirectory;
                         string tempFile = Path.Combine(localAppData, result?.FileName);
-                        // OpenOrCreate does not truncate an existing file, so a shorter file with
-                        // the same name leaves the tail of the old file in place.
-                        using (var fileStream = new FileStream(tempFile, FileMode.OpenOrCreate))
+                        // Create truncates a file left with the same name, and the picked stream
+                        // is closed once copied.
+                        using (stream)
+                        using (var fileStream = new FileStream(tempFile, FileMode.Create))
                         {
                             await stream.CopyToAsync(fileStream);
                         }
@@ -526,10 +543,12 @@ namespace MivaRio.Views
                 catch (FeatureNotSupportedException fnsEx)
                 {
                     // Feature is not supported on the device
+                    await DisplayAlert(App.App_Name, App.Translate("Kamera tidak disokong pada peranti ini."), "Ok");
                 }
                 catch (PermissionException pEx)
                 {
                     // Permissions not granted
+                    await DisplayAlert(App.App_Name, App.Translate("Sila benarkan Camera di App Permissions sebelum meneruskan."), "Ok");
                 }
                 catch (Exception ex)
                 {
@@ -568,7 +587,8 @@ namespace MivaRio.Views
                 if (stream != null && stream != Stream.Null)
                 {
                     string tempFile = Path.Combine(localAppData, photo?.FileName);
-                    using (var fileStream = new FileStream(tempFile, FileMode.OpenOrCreate))
+                    using (stream)
+                    using (var fileStream = new FileStream(tempFile, FileMode.Create))
                     {
                         await stream.CopyToAsync(fileStream);
                     }
@@ -635,10 +655,12 @@ namespace MivaRio.Views
             catch (FeatureNotSupportedException fnsEx)
             {
                 // Feature is not supported on the device
+                await DisplayAlert(App.App_Name, App.Translate("Kamera tidak disokong pada peranti ini."), "Ok");
             }
             catch (PermissionException pEx)
             {
                 // Permissions not granted
+                await DisplayAlert(App.App_Name, App.Translate("Sila benarkan Camera di App Permissions sebelum meneruskan."), "Ok");
             }
             catch (Exception ex)
             {
@@ -671,7 +693,8 @@ namespace MivaRio.Views
             else
             {
                 string tempFile = Path.Combine(localAppData, video?.FileName);
-                using (var fileStream = new FileStream(tempFile, FileMode.OpenOrCreate))
+                using (stream)
+                using (var fileStream = new FileStream(tempFile, FileMode.Create))
                 {
                     await stream.CopyToAsync(fileStream);
                 }
@@ -720,8 +743,10 @@ namespace MivaRio.Views
                     Attachments = (ObservableCollection<Media>)MyListView.ItemsSource;
                 }
 
-                // Removal is by the Media instance bound to the tapped row's button.
+                // Removal is by the Media instance bound to the tapped row's button, whose open
+                // stream is closed with it.
                 Attachments.Remove(dlCmp);
+                dlCmp.media?.Dispose();
                 MyListView.ItemsSource = Attachments;
 
 
@@ -732,8 +757,8 @@ namespace MivaRio.Views
 
         async void btnDownload_Clicked(object sender, EventArgs e)
         {
-            // Reads the whole attachment stream from its current position into memory, then writes
-            // it to local storage under the attachment's name, replacing any existing file. Only
+            // Reads the whole attachment stream from its start into memory, then writes it to
+            // local storage under the attachment's name, replacing any existing file. Only
             // attachments that hold a stream in media can be opened this way.
             Media att = (Media)((Button)sender).BindingContext;
             try
@@ -741,6 +766,7 @@ namespace MivaRio.Views
                 var newFile = await PCLStorage.FileSystem.Current.LocalStorage.CreateFileAsync(att.name, PCLStorage.CreationCollisionOption.ReplaceExisting);
 
                 byte[] bytes = new byte[att.media.Length];
+                att.media.Position = 0;
                 att.media.Read(bytes, 0, bytes.Length);
                 MemoryStream inputStream = new MemoryStream(bytes);
 

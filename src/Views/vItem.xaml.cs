@@ -84,8 +84,17 @@ namespace MivaRio.Views
                         Geocoder geoCoder1 = new Geocoder();
 
                         Position position1 = new Position(App.LatitudeMap, App.LongitudeMap);
-                        IEnumerable<string> possibleAddresses = await geoCoder1.GetAddressesForPositionAsync(position1);
-                        string Fulladdress = possibleAddresses.FirstOrDefault();
+                        // A failed lookup keeps the picked point with no address.
+                        string Fulladdress = null;
+                        try
+                        {
+                            IEnumerable<string> possibleAddresses = await geoCoder1.GetAddressesForPositionAsync(position1);
+                            Fulladdress = possibleAddresses.FirstOrDefault();
+                        }
+                        catch (Exception ex)
+                        {
+
+                        }
 
                         txtLatitude.Text = App.LatitudeMap.ToString();
                         txtLongitude.Text = App.LongitudeMap.ToString();
@@ -96,8 +105,8 @@ namespace MivaRio.Views
                         {
 
                             // Matches the state by case-insensitive substring of the geocoded
-                            // address; a null address throws here.
-                            if (Fulladdress.ToString().ToUpper().Contains(ddlState.Items[j].ToString().ToUpper()))
+                            // address; with no address no state matches.
+                            if (Fulladdress != null && Fulladdress.ToUpper().Contains(ddlState.Items[j].ToString().ToUpper()))
                             {
                                 ddlState.SelectedIndex = j;
                                 // Reloads districts for the matched state before they are
@@ -256,8 +265,12 @@ namespace MivaRio.Views
                                             bool uploadresult = await UploadAtt(resultno.noaduan);
                                             dlg.PercentComplete = 100;
                                             // If the upload fails the request still exists on the
-                                            // server, but the form is not reset and no success
-                                            // message is shown.
+                                            // server, so the form is not reset and the user is told
+                                            // its number, not to send it again.
+                                            if (!uploadresult)
+                                            {
+                                                await DisplayAlert(App.App_Name, App.Translate("Permohonan telah diserahkan tetapi lampiran gagal dimuat naik.") + " " + resultno.noaduan, AppMessage.Message(MsgType.General, msgGeneral.MsgCode.MessageOk));
+                                            }
                                             if (uploadresult)
                                             {
 
@@ -295,7 +308,8 @@ namespace MivaRio.Views
                                                     }
                                                 }
                                                 // A fresh empty collection drops all sent
-                                                // attachments from the list.
+                                                // attachments from the list, their streams closed.
+                                                foreach (var sent in (IEnumerable<Media>)MyListView.ItemsSource ?? new Media[0]) sent.media?.Dispose();
                                                 ObservableCollection<Media> items = new ObservableCollection<Media>();
                                                 MyListView.ItemsSource = items;
                                                 // Goes to the first tab of the first shell item
@@ -459,9 +473,10 @@ namespace MivaRio.Views
                         // Copied into the cache directory so that an upload on other platforms can
                         // read it by path; a file with the same name there is written over.
                         string tempFile = Path.Combine(FileSystem.CacheDirectory, result?.FileName);
-                        // OpenOrCreate does not truncate, so a shorter new file leaves the tail of
-                        // an older, longer one.
-                        using (var fileStream = new FileStream(tempFile, FileMode.OpenOrCreate))
+                        // Create truncates an older, longer file, and the picked stream is closed
+                        // once copied.
+                        using (getImgByteArray)
+                        using (var fileStream = new FileStream(tempFile, FileMode.Create))
                         {
                             await getImgByteArray.CopyToAsync(fileStream);
                         }
@@ -538,10 +553,12 @@ namespace MivaRio.Views
             catch (FeatureNotSupportedException fnsEx)
             {
                 // Feature is not supported on the device
+                await DisplayAlert(App.App_Name, App.Translate("Kamera tidak disokong pada peranti ini."), "Ok");
             }
             catch (PermissionException pEx)
             {
                 // Permissions not granted
+                await DisplayAlert(App.App_Name, App.Translate("Sila benarkan Camera di App Permissions sebelum meneruskan."), "Ok");
             }
             catch (Exception ex)
             {
@@ -572,7 +589,8 @@ namespace MivaRio.Views
                 if (getImgByteArray != null && getImgByteArray != System.IO.Stream.Null)
                 {
                     string tempFile = Path.Combine(FileSystem.CacheDirectory, photo?.FileName);
-                    using (var fileStream = new FileStream(tempFile, FileMode.OpenOrCreate))
+                    using (getImgByteArray)
+                    using (var fileStream = new FileStream(tempFile, FileMode.Create))
                     {
                         await getImgByteArray.CopyToAsync(fileStream);
                     }
@@ -633,10 +651,12 @@ namespace MivaRio.Views
             catch (FeatureNotSupportedException fnsEx)
             {
                 // Feature is not supported on the device
+                await DisplayAlert(App.App_Name, App.Translate("Kamera tidak disokong pada peranti ini."), "Ok");
             }
             catch (PermissionException pEx)
             {
                 // Permissions not granted
+                await DisplayAlert(App.App_Name, App.Translate("Sila benarkan Camera di App Permissions sebelum meneruskan."), "Ok");
             }
             catch (Exception ex)
             {
@@ -666,7 +686,8 @@ namespace MivaRio.Views
             else
             {
                 string tempFile = Path.Combine(FileSystem.CacheDirectory, video?.FileName);
-                using (var fileStream = new FileStream(tempFile, FileMode.OpenOrCreate))
+                using (getImgByteArray)
+                using (var fileStream = new FileStream(tempFile, FileMode.Create))
                 {
                     await getImgByteArray.CopyToAsync(fileStream);
                 }
@@ -713,8 +734,9 @@ namespace MivaRio.Views
                     items = (ObservableCollection<Media>)MyListView.ItemsSource;
                 }
 
-                // Removes by reference using the cell's bound item.
+                // Removes by reference using the cell's bound item, and closes its open stream.
                 items.Remove(att);
+                att.media?.Dispose();
                 MyListView.ItemsSource = items;
                 await DisplayAlert(App.App_Name, AppMessage.Message(MsgType.General, msgGeneral.MsgCode.RecordDeleteSuccess), AppMessage.Message(MsgType.General, msgGeneral.MsgCode.MessageOk));
             }
@@ -729,8 +751,8 @@ namespace MivaRio.Views
                 // Works only when media holds a stream, which is the Android case; elsewhere media
                 // is null and the exception is only logged.
                 byte[] bytes = new byte[att.media.Length];
-                // The stream is read from its current position, so a second open, or one after
-                // upload, can give a short or empty copy.
+                // The stream is read from its start, so a second open gives the whole file again.
+                att.media.Position = 0;
                 att.media.Read(bytes, 0, bytes.Length);
                 MemoryStream inputStream = new MemoryStream(bytes);
                 using (Stream outputStream = await file.OpenAsync(PCLStorage.FileAccess.ReadAndWrite))

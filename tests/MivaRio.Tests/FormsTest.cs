@@ -51,6 +51,7 @@ namespace MivaRio.Tests
 
             Screen.TapTab("Aduan");
             Screen.WaitFor(() => string.IsNullOrEmpty(Screen.Find<Editor>("txtComplaint").Text), "the form reset");
+            Screen.Type("txtAddress", "Jalan 2, Kuala Lumpur");
         }
 
         [Fact]
@@ -90,9 +91,12 @@ namespace MivaRio.Tests
             Screen.Tap("btnCaptureVideo");
             Screen.WaitFor(() => Screen.FindAll<Label>("video_").Any(), "the video listed");
 
-            Screen.Tap("btnDownload");
             var preview = Path.Combine(Data, "LocalStorage", "rumah.png");
-            Screen.WaitFor(() => Phone.Opened.Contains(preview), "the preview opened");
+            for (int opened = 1; opened <= 2; opened++)
+            {
+                Screen.Tap("btnDownload");
+                Screen.WaitFor(() => Phone.Opened.Count(o => o == preview) == opened, "the preview opened");
+            }
             Assert.Equal(File.ReadAllBytes(Picture), File.ReadAllBytes(preview));
 
             User.Answer("Anda pasti ingin hapus rekod?", "Ya");

@@ -35,7 +35,6 @@ namespace MivaRio.Tests
             Screen.Tap("Dapatkan Koordinat Lokasi Sekarang");
             Screen.WaitForPage<vMAPHome>();
             PickOnMap<vProfile>(3.2, 101.65);
-            Screen.Type("txtAddress", "No 5, Jalan Sentul");
             Screen.Pick("ddlState", "Kuala Lumpur");
             Screen.Pick("ddlDistrict", "Sentul");
             Screen.Tap("Dapatkan Kod Keselamatan VSP GARNENIX");
@@ -45,8 +44,8 @@ namespace MivaRio.Tests
 
             Screen.WaitForDialog("Maklumat ahli berjaya dikemas kini.");
             Screen.WaitForPage<vMain>();
-            Assert.Equal(("No 5, Jalan Sentul", "39", "3.2"), (member.ADDRESS, member.DISTRICT_CODE, member.LAT));
-            Assert.Equal(("No 5, Jalan Sentul", "39"), OnMain(() => (AppGlobals.USER_INFO_GET("ALI").ADDRESS, AppGlobals.USER_INFO_GET("ALI").DISTRICT_CODE)));
+            Assert.Equal(("3.2, 101.65", "39", "3.2"), (member.ADDRESS, member.DISTRICT_CODE, member.LAT));
+            Assert.Equal(("3.2, 101.65", "39"), OnMain(() => (AppGlobals.USER_INFO_GET("ALI").ADDRESS, AppGlobals.USER_INFO_GET("ALI").DISTRICT_CODE)));
         }
 
         [Fact]
