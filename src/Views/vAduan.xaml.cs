@@ -364,9 +364,9 @@ namespace MivaRio.Views
             foreach (var a in Attachments)
             {
                 i += 1;
-                // The timestamp omits the hour and is shared by every file in the same second, so
-                // the counter i is what keeps the names apart within one upload.
-                string newName = App.GLOBAL_INFO.LOGIN_NAME + '_' + DateTime.Now.ToString("yyyyMMddmmss");
+                // The timestamp is shared by every file in the same second, so the counter i is
+                // what keeps the names apart within one upload.
+                string newName = App.GLOBAL_INFO.LOGIN_NAME + '_' + DateTime.Now.ToString("yyyyMMddHHmmss");
                 // Only the extension of the picked name is kept, for example "jpeg" of
                 // "IMG_0001.jpeg"; a name without one gives an empty extension.
                 string extensionFile = '_' + "comp" + i + '.' + Path.GetExtension(a.name).TrimStart('.');

@@ -38,8 +38,17 @@ namespace MivaRio.Views
                     {
                         var geoCoder = new Geocoder();
                         var position = new Position(App.LatitudeMap, App.LongitudeMap);
-                        var approximateLocations = await geoCoder.GetAddressesForPositionAsync(position);
-                        var possibleAddress = approximateLocations.FirstOrDefault();
+                        // A failed lookup finds no address, as an empty one does.
+                        string possibleAddress = null;
+                        try
+                        {
+                            var approximateLocations = await geoCoder.GetAddressesForPositionAsync(position);
+                            possibleAddress = approximateLocations.FirstOrDefault();
+                        }
+                        catch (Exception ex)
+                        {
+
+                        }
 
                         this.txtLatitude.Text = App.LatitudeMap.ToString();
                         this.txtLongitude.Text = App.LongitudeMap.ToString();

@@ -359,10 +359,10 @@ namespace MivaRio.Views
                 foreach(Media item in items)
                 {
                     i = i + 1;
-                    // The stamp uses minutes and seconds with no hours, and every file in one call
-                    // gets about the same stamp; the running index i keeps names apart.
-                    string nativefile = App.GLOBAL_INFO.LOGIN_NAME + "_" + DateTime.Now.ToString("yyyyMMddmmss");
-                    // Only the extension of the picked name is kept, for example "abc_20240501
+                    // Every file in one call gets about the same stamp; the running index i keeps
+                    // names apart.
+                    string nativefile = App.GLOBAL_INFO.LOGIN_NAME + "_" + DateTime.Now.ToString("yyyyMMddHHmmss");
+                    // Only the extension of the picked name is kept, for example "abc_2024050114
                     // 3005_home2.jpg" without the space.
                     string nativefilename = nativefile + "_home" + i.ToString() + "." + Path.GetExtension(item.name).TrimStart('.');
                     

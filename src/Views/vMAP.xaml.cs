@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -13,6 +14,7 @@ namespace MivaRio.Views {
         public string tempat { get; set; }
 
         public bool IsPlot { get; set; }
+        Pin tapped;
 
         protected async override void OnAppearing() {
             if (DeviceInfo.Platform == DevicePlatform.iOS) {
@@ -34,7 +36,7 @@ namespace MivaRio.Views {
 
             // Object initializer values are assigned only after the constructor returns, so
             // latitud and longitud still hold 0 here and this pin sits at (0, 0). SetCoordinates
-            // places the pin at the real values.
+            // replaces it with the pin at the real values.
             var position = new Position(lat, lon);
             // Spans are in degrees. 0.01 of latitude is about 1.1 km.
             var mapSpan = new MapSpan(position, 0.01, 0.01);
@@ -66,6 +68,7 @@ namespace MivaRio.Views {
         }
 
         public void SetCoordinates() {
+            MyMap.Pins.Clear();
             var position = new Position(latitud, longitud);
             var mapSpan = new MapSpan(position, 0.01, 0.01);
             txtLocation.Text = tempat;
@@ -96,15 +99,14 @@ namespace MivaRio.Views {
             await Navigation.PopAsync();
         }
         async private void MyMap_MapClicked(object sender, MapClickedEventArgs e) {
-            // Removes only the pin at index 1, the first one added after the constructor's pin, so
-            // pins from searches or earlier taps can still build up.
-            if (MyMap.Pins.Count > 1) MyMap.Pins.Remove(MyMap.Pins[1]);
-            var pin = new Pin {
+            // Only the previous tap's pin is replaced, so the user's pin and search pins stay.
+            if (tapped != null) MyMap.Pins.Remove(tapped);
+            tapped = new Pin {
                 Label = App.Translate("Lokasi Kejadian"),
                 Type = PinType.Place,
                 Position = e.Position,
             };
-            MyMap.Pins.Add(pin);
+            MyMap.Pins.Add(tapped);
 
             // Coordinates are stored before the geocoder is awaited, so the tapped spot counts
             // even when no address is found.
@@ -112,13 +114,17 @@ namespace MivaRio.Views {
             longitud = e.Position.Longitude;
             var geoCoder = new Geocoder();
             var position1 = new Position(latitud, longitud);
-            // FirstOrDefault gives null when there are no matches, which leaves the address label
-            // empty.
-            var possibleAddress = (await geoCoder.GetAddressesForPositionAsync(position1)).FirstOrDefault();
+            // FirstOrDefault gives null when there are no matches, and a failed lookup gives none
+            // either; both leave the address label empty.
+            string possibleAddress = null;
+            try {
+                possibleAddress = (await geoCoder.GetAddressesForPositionAsync(position1)).FirstOrDefault();
+            } catch (Exception ex) {
+            }
             lbladdress.Text = possibleAddress;
 
-            // This is set only after the lookup finishes, so a lookup that throws leaves IsPlot
-            // unchanged.
+            // The tapped spot counts once the lookup has finished, whether or not it found an
+            // address.
             IsPlot = true;
         }
 
@@ -131,9 +137,17 @@ namespace MivaRio.Views {
 
             //gets geocode for address and displays it into page
             var Geocoder = new Geocoder();
-            var possiblePositions = await Geocoder.GetPositionsForAddressAsync(txtLocation.Text);
-            // Position is a struct, so with no matches this is (0, 0) and the pin and view move
-            // there.
+            IEnumerable<Position> possiblePositions = new Position[0];
+            try {
+                possiblePositions = await Geocoder.GetPositionsForAddressAsync(txtLocation.Text);
+            } catch (Exception ex) {
+            }
+            // Position is a struct, so with no matches, or a failed lookup, this would be (0, 0);
+            // the user is told instead, and the pin and view stay.
+            if (!possiblePositions.Any()) {
+                await DisplayAlert(App.App_Name, App.Translate("Lokasi tidak dijumpai."), App.Translate("Ok"));
+                return;
+            }
             var position = possiblePositions.FirstOrDefault();
 
             System.Diagnostics.Debug.WriteLine("Position {0}, {1}", position.Latitude, position.Longitude);

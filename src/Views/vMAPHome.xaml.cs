@@ -16,6 +16,7 @@ namespace MivaRio.Views
         public double longitud { get; set; }
         public string tempat { get; set; }
         public bool IsPlot { get; set; }
+        Pin tapped;
 
         protected async override void OnAppearing()
         {
@@ -36,8 +37,8 @@ namespace MivaRio.Views
             InitializeComponent();
 
             // Property initializers have not run yet when the constructor executes. Unless a
-            // subclass sets them first, latitud/longitud are 0 here, so this pin lands at 0,0, and
-            // tempat is null.
+            // subclass sets them first, latitud/longitud are 0 here, so this pin lands at 0,0
+            // until SetCoordinates replaces it, and tempat is null.
             double latitude = 0, longitude = 0;
 
             latitude = latitud;
@@ -85,6 +86,7 @@ namespace MivaRio.Views
         /// </summary>
         public void SetCoordinates()
         {
+            MyMap.Pins.Clear();
             Position position = new Position(latitud, longitud);
             MapSpan mapSpan = new MapSpan(position, 0.01, 0.01);
 
@@ -130,29 +132,35 @@ namespace MivaRio.Views
 
         private async void MyMap_MapClicked(object sender, MapClickedEventArgs e)
         {
-            // Only the pin at index 1 is dropped, so index 0 (the constructor's pin) stays. Pins
-            // added by a search also sit after it, so a search followed by taps may leave more
-            // than two pins, and a tap can remove the search pin instead.
-            if (MyMap.Pins.Count > 1)
+            // Only the previous tap's pin is dropped, so the user's pin and search pins stay.
+            if (tapped != null)
             {
-                MyMap.Pins.Remove(MyMap.Pins[1]);
+                MyMap.Pins.Remove(tapped);
             }
 
-            var pin = new Pin
+            tapped = new Pin
             {
                 Label = App.Translate("Lokasi"),
                 Type = PinType.SearchResult,
                 Position = e.Position
             };
-            MyMap.Pins.Add(pin);
+            MyMap.Pins.Add(tapped);
 
             latitud = e.Position.Latitude;
             longitud = e.Position.Longitude;
 
             Geocoder geoCoder = new Geocoder();
             Position position = new Position(latitud, longitud);
-            // FirstOrDefault gives null when no address is found, so the label is then cleared.
-            var address = (await geoCoder.GetAddressesForPositionAsync(position)).FirstOrDefault();
+            // FirstOrDefault gives null when no address is found, and a failed lookup finds none,
+            // so the label is then cleared.
+            string address = null;
+            try
+            {
+                address = (await geoCoder.GetAddressesForPositionAsync(position)).FirstOrDefault();
+            }
+            catch (Exception ex)
+            {
+            }
             lbladdress.Text = address;
             // Set only after a tap has stored coordinates. btnBack_Clicked relies on this flag so
             // that App.LatitudeMap/LongitudeMap are never written from a search result alone.
@@ -169,8 +177,21 @@ namespace MivaRio.Views
 
             Geocoder geoCoder = new Geocoder();
 
-            var approximateLocations = await geoCoder.GetPositionsForAddressAsync(txtLocation.Text);
-            // If the address is not found this is default(Position), so the map centres on 0,0.
+            IEnumerable<Position> approximateLocations = new Position[0];
+            try
+            {
+                approximateLocations = await geoCoder.GetPositionsForAddressAsync(txtLocation.Text);
+            }
+            catch (Exception ex)
+            {
+            }
+            // If the address is not found, or the lookup fails, this would be default(Position),
+            // 0,0; the user is told instead and the map stays.
+            if (!approximateLocations.Any())
+            {
+                await DisplayAlert(App.App_Name, App.Translate("Lokasi tidak dijumpai."), App.Translate("Ok"));
+                return;
+            }
             var position = approximateLocations.FirstOrDefault();
 
             var str = string.Format("{0}, {1}", position.Latitude, position.Longitude);

@@ -204,9 +204,13 @@ namespace MivaRio.Views
                                 await DisplayAlert(App.App_Name, App.Translate("warnRecording"), "Start");
                             }
 
-                            // StartRecordVoice is async void and not awaited, so the popup can
-                            // open while recording is still starting.
-                            StartRecordVoice();
+                            // The popup opens only once recording has started; a recorder that
+                            // cannot start ends the panic here, before anything is sent.
+                            if (!await StartRecordVoice())
+                            {
+                                await DisplayAlert(App.App_Name, App.Translate("Sila benarkan Microphone di App Permissions sebelum meneruskan."), "Ok");
+                                return;
+                            }
 
                             bool result = await CustomPopup.ConfirmConferenceAttendance(Navigation);
 
@@ -214,7 +218,7 @@ namespace MivaRio.Views
                             // Otherwise nothing is sent.
                             if (result)
                             {
-                                StopRecordVoice();
+                                await StopRecordVoice();
 
                                 if (Xamarin.Essentials.DeviceInfo.Platform == DevicePlatform.Android)
                                 {
@@ -348,9 +352,16 @@ namespace MivaRio.Views
                 Geocoder geoCoder = new Geocoder();
                 // Longitude is not checked separately. Only Latitude gates this point.
                 Position position = new Position(double.Parse(App.Latitude), double.Parse(App.Longitude));
-                // FirstOrDefault leaves fullAddress null when the geocoder finds nothing. The
-                // message and state lookup then receive null.
-                string fullAddress = (await geoCoder.GetAddressesForPositionAsync(position)).FirstOrDefault();
+                // FirstOrDefault leaves fullAddress null when the geocoder finds nothing, and a
+                // failed lookup leaves it null too. The message and state lookup then receive null.
+                string fullAddress = null;
+                try
+                {
+                    fullAddress = (await geoCoder.GetAddressesForPositionAsync(position)).FirstOrDefault();
+                }
+                catch (Exception)
+                {
+                }
                 // get address to get code
                 string addr = AppGlobals.GL_STATE_BY_GET_KEYWORD(fullAddress);
 
@@ -390,15 +401,13 @@ namespace MivaRio.Views
                         IList<Media> mediaFiles = new List<Media>();
 
                         // The recording path comes from the most recent successful
-                        // StopRecordVoice.
-                        var mediaVoice = System.IO.File.OpenRead(App.RecorderPath);
+                        // StopRecordVoice. The file is closed once this block is done with it.
+                        using var mediaVoice = System.IO.File.OpenRead(App.RecorderPath);
                         var context = "audio/wav";
 
-                        // The extension is taken from the last 6 characters of the file name,
-                        // split on '.'. For "rec.wav" the tail is "ec.wav", which gives "wav". A
-                        // dot must fall within those 6 characters or indexing [1] throws, and that
-                        // exception is caught below as a failure.
-                        string name1 = App.GLOBAL_INFO.LOGIN_NAME + "_" + DateTime.Now.ToString("yyyyMMddmmss") + "_voice_recording." + mediaVoice.Name.Substring(mediaVoice.Name.Length - 6).Split('.')[1];
+                        // Only the extension of the recording's file name is kept, for example
+                        // "wav" of "rec.wav".
+                        string name1 = App.GLOBAL_INFO.LOGIN_NAME + "_" + DateTime.Now.ToString("yyyyMMddHHmmss") + "_voice_recording." + System.IO.Path.GetExtension(mediaVoice.Name).TrimStart('.');
                         mediaFiles.Add(new Media { media = mediaVoice, name = name1, contexttype = context });
 
                         var wsclient = new WebService();
@@ -440,8 +449,8 @@ namespace MivaRio.Views
             }
         }
 
-        // Record Voice
-        public async void StartRecordVoice()
+        // Record Voice; true once recording runs.
+        public async Task<bool> StartRecordVoice()
         {
             try
             {
@@ -470,10 +479,12 @@ namespace MivaRio.Views
             catch (Exception error)
             {
                 Console.WriteLine(error.Message.ToString());
+                return false;
             }
+            return true;
         }
 
-        public async void StopRecordVoice()
+        public async Task StopRecordVoice()
         {
             try
             {

@@ -13,9 +13,10 @@ namespace MivaRio.Views
             double latitude = 0;
             double longitude = 0;
             // A failed parse leaves the value at 0, so bad or missing coordinates put the pin at
-            // 0,0 rather than throwing.
-            double.TryParse(info.LATITUDE, out latitude);
-            double.TryParse(info.LONGITUDE, out longitude);
+            // 0,0 rather than throwing. The stored coordinates use a dot, whatever the device's
+            // language.
+            double.TryParse(info.LATITUDE, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out latitude);
+            double.TryParse(info.LONGITUDE, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out longitude);
             Xamarin.Forms.Maps.Position position = new Xamarin.Forms.Maps.Position(latitude, longitude);
             // Spans 0.01 degrees of latitude and longitude around the pin.
             Xamarin.Forms.Maps.MapSpan span = new Xamarin.Forms.Maps.MapSpan(position, 0.01, 0.01);

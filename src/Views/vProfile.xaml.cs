@@ -43,13 +43,23 @@ namespace MivaRio.Views
                     {
                         Geocoder geoCoder = new Geocoder();
                         Position position = new Position(App.LatitudeMap, App.LongitudeMap);
-                        IEnumerable<string> approximateLines = await geoCoder.GetAddressesForPositionAsync(position);
-                        string currentAddress = approximateLines.FirstOrDefault();
+                        // With no address found, or a failed lookup, the point is kept and the
+                        // address is left open for the user to type.
+                        string currentAddress = null;
+                        try
+                        {
+                            IEnumerable<string> approximateLines = await geoCoder.GetAddressesForPositionAsync(position);
+                            currentAddress = approximateLines.FirstOrDefault();
+                        }
+                        catch (Exception ex)
+                        {
+
+                        }
 
                         txtLatitude.Text = App.LatitudeMap.ToString();
                         txtLongitude.Text = App.LongitudeMap.ToString();
                         txtAddress.Text = currentAddress;
-                        txtAddress.IsEnabled = false;
+                        txtAddress.IsEnabled = currentAddress == null;
 
                         for (int stateIndex = 0; stateIndex < ddlState.Items.Count; stateIndex++)
                         {
@@ -57,7 +67,7 @@ namespace MivaRio.Views
                             // geocoded address. If several names match, the loop keeps going and
                             // the last matching state wins, each match reloading the district
                             // list.
-                            if (currentAddress.ToString().ToUpper().Contains(ddlState.Items[stateIndex].ToString().ToUpper()))
+                            if (currentAddress != null && currentAddress.ToUpper().Contains(ddlState.Items[stateIndex].ToString().ToUpper()))
                             {
                                 ddlState.SelectedIndex = stateIndex;
                                 // Setting SelectedIndex normally raises the event too. This direct
@@ -169,9 +179,9 @@ namespace MivaRio.Views
         {
             if (!CrossConnectivity.Current.IsConnected)
             {
-                // There is no return after this alert, so the code request is still attempted
-                // offline. It then normally ends in the service-down alert from the catch block.
+                // Offline, no code is requested.
                 await DisplayAlert(App.App_Name, App.Translate("Pastikan telefon bimbit anda mempunyai sambungan internet yang aktif."), "Ok");
+                return;
             }
 
             // An empty contact number stops the request. A null Text, from an entry that was never

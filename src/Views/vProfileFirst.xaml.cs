@@ -45,11 +45,18 @@ namespace MivaRio.Views
 
                     var geoCoder = new Geocoder();
                     var position = new Position(App.LatitudeMap, App.LongitudeMap);
-                    var possibleAddresses = await geoCoder.GetAddressesForPositionAsync(position);
-
                     // Only the first candidate address is used. It is null when the geocoder
-                    // returns none, and the address box is then cleared.
-                    var poss = possibleAddresses.FirstOrDefault();
+                    // returns none or fails, and the address box is then cleared.
+                    string poss = null;
+                    try
+                    {
+                        var possibleAddresses = await geoCoder.GetAddressesForPositionAsync(position);
+                        poss = possibleAddresses.FirstOrDefault();
+                    }
+                    catch (Exception ex)
+                    {
+
+                    }
 
                     txtLatitude.Text = App.LatitudeMap.ToString();
                     txtLongitude.Text = App.LongitudeMap.ToString();
@@ -185,6 +192,7 @@ namespace MivaRio.Views
             if (!CrossConnectivity.Current.IsConnected)
             {
                 await DisplayAlert(App.App_Name, App.Translate("Pastikan telefon bimbit anda mempunyai sambungan internet yang aktif."), "Ok");
+                return;
             }
 
             if (String.IsNullOrEmpty(txtContactNo.Text))

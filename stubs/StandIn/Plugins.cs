@@ -73,8 +73,10 @@ namespace Plugin.AudioRecorder
         public bool IsRecording { get; private set; }
         public string FilePath { get; private set; }
 
+        /// <summary>Fails without the microphone permission, as a phone's recorder does.</summary>
         public Task StartRecording()
         {
+            if (!Phone.PermissionsGranted) throw new UnauthorizedAccessException("The microphone permission was not granted.");
             started = DateTime.Now;
             IsRecording = true;
             User.Show("[microphone] recording");

@@ -1,5 +1,6 @@
 // Stand-in for Xamarin.Forms.Maps (no map renderer). A world geocoder cannot be had: a position becomes the
-// text "lat, lng" and such text is parsed back; other text finds nothing.
+// text "lat, lng" and such text is parsed back; other text finds nothing. Like a phone's geocoder, it is a
+// network service and fails while the phone is offline.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -38,17 +39,26 @@ namespace Xamarin.Forms.Maps
 
     public class Geocoder
     {
-        public Task<IEnumerable<string>> GetAddressesForPositionAsync(Position position) =>
-            Task.FromResult<IEnumerable<string>>(new[] { string.Format(CultureInfo.InvariantCulture, "{0}, {1}", position.Latitude, position.Longitude) });
+        public Task<IEnumerable<string>> GetAddressesForPositionAsync(Position position)
+        {
+            NeedsNetwork();
+            return Task.FromResult<IEnumerable<string>>(new[] { string.Format(CultureInfo.InvariantCulture, "{0}, {1}", position.Latitude, position.Longitude) });
+        }
 
         public Task<IEnumerable<Position>> GetPositionsForAddressAsync(string address)
         {
+            NeedsNetwork();
             var parts = (address ?? "").Split(',');
             var found = parts.Length == 2
                 && double.TryParse(parts[0], NumberStyles.Float, CultureInfo.InvariantCulture, out var latitude)
                 && double.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var longitude)
                 ? new[] { new Position(latitude, longitude) } : new Position[0];
             return Task.FromResult<IEnumerable<Position>>(found);
+        }
+
+        static void NeedsNetwork()
+        {
+            if (!StandIn.Phone.Connected) throw new System.IO.IOException("The geocoder service is not available.");
         }
     }
 

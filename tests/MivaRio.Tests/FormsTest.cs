@@ -47,7 +47,7 @@ namespace MivaRio.Tests
             var uploads = Service.Store.Uploads.Where(u => u.RefNo == complaint.RefNo).ToList();
             Assert.Equal(2, uploads.Count);
             Assert.All(uploads, u => Assert.Equal(File.ReadAllBytes(Picture), u.Bytes));
-            Assert.All(uploads, u => Assert.Matches("^ALI_[0-9]{12}_comp[12].png$", u.Name));
+            Assert.All(uploads, u => Assert.Matches("^ALI_[0-9]{14}_comp[12].png$", u.Name));
 
             Screen.TapTab("Aduan");
             Screen.WaitFor(() => string.IsNullOrEmpty(Screen.Find<Editor>("txtComplaint").Text), "the form reset");
@@ -72,6 +72,28 @@ namespace MivaRio.Tests
             Screen.Tap("Hantar");
             Screen.WaitForDialog("Pastikan telefon bimbit anda mempunyai sambungan internet yang aktif.");
             Assert.Empty(Service.Store.Transactions);
+        }
+
+        [Fact]
+        public void AMapTapWithoutTheGeocoderStillChoosesThePoint()
+        {
+            LogInAsMember();
+            Screen.TapTab("Aduan");
+            Screen.WaitForPage<vAduan>();
+            Screen.Tap("Dapatkan Koordinat Lokasi Kejadian");
+            Screen.WaitForPage<vMAP>();
+            Phone.Connected = false;
+            Screen.TapMap("MyMap", 3.15, 101.7);
+            Screen.Tap("Pilih");
+            Screen.WaitForPage<vAduan>();
+
+            Screen.TapTab("Balik Kampung");
+            Screen.WaitForPage<vItem>();
+            Screen.Tap("Dapatkan Koordinat Lokasi Sekarang");
+            Screen.WaitForPage<vMAPHome>();
+            Screen.TapMap("MyMap", 3.2, 101.65);
+            Screen.Tap("Pilih");
+            Screen.WaitForPage<vItem>();
         }
 
         [Fact]
@@ -124,7 +146,7 @@ namespace MivaRio.Tests
             var request = Service.Store.Transactions.Single();
             Assert.Equal((1, member.USER_ID, 37, 5), (request.CategoryID, request.Owner, request.IpdID, request.IpkID));
             Assert.Equal($"{DateTime.Today.AddDays(1):dd/MM/yyyy} - {DateTime.Today.AddDays(5):dd/MM/yyyy} Jalan 1, Kuala Lumpur", request.Sent["message"]);
-            Assert.Matches("^ALI_[0-9]{12}_home1.png$", Service.Store.Uploads.Single(u => u.RefNo == request.RefNo).Name);
+            Assert.Matches("^ALI_[0-9]{14}_home1.png$", Service.Store.Uploads.Single(u => u.RefNo == request.RefNo).Name);
         }
 
         [Fact]

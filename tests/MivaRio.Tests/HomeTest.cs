@@ -89,7 +89,19 @@ namespace MivaRio.Tests
             var alert = Service.Store.Transactions.Single();
             var upload = Service.Store.Uploads.Single();
             Assert.Equal((alert.RefNo, "audio/wav", "RIFF"), (upload.RefNo, upload.ContentType, System.Text.Encoding.ASCII.GetString(upload.Bytes, 0, 4)));
-            Assert.Matches("^ALI_[0-9]{12}_voice_recording.wav$", upload.Name);
+            Assert.Matches("^ALI_[0-9]{14}_voice_recording.wav$", upload.Name);
+        }
+
+        [Fact]
+        public void AVoiceAlertWithoutTheMicrophoneSendsNothing()
+        {
+            LogInToHome();
+            Phone.PermissionsGranted = false;
+            User.Answer("Rakaman Suara", "Rakaman Suara");
+            User.Answer("Anda bersetuju bahawa", "Ya");
+            Screen.Tap("btnPanic");
+            Screen.WaitForDialog("Sila benarkan Microphone di App Permissions sebelum meneruskan.");
+            Assert.Empty(Service.Store.Transactions);
         }
 
         [Fact]
