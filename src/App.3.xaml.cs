@@ -15,6 +15,7 @@ using Plugin.Connectivity;
 using Newtonsoft.Json.Bson;
 using Plugin.Permissions;
 using Plugin.Permissions.Abstractions;
+using System.Globalization;
 namespace MivaRio
 {
 public partial class App : Application
@@ -28,7 +29,7 @@ GALVONEXResult jsonObject = new GALVONEXResult();
 GALVONEXParamsLastUpdate jsonParam = new GALVONEXParamsLastUpdate();
 // The stored maximum date, formatted as yyyy/MM/dd, asks the service only for translations changed
 // since the newest local record.
-jsonParam.LastUpdate = GL_LANGUAGE_TRANSLATE_GET_DATE_MAX().ToString("yyyy/MM/dd");
+jsonParam.LastUpdate = GL_LANGUAGE_TRANSLATE_GET_DATE_MAX().ToString("yyyy/MM/dd", CultureInfo.InvariantCulture);
 string JSONDATA = JsonConvert.SerializeObject(jsonParam);
 WebService webService = new WebService();
 try

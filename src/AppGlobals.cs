@@ -108,17 +108,17 @@ namespace MivaRio
 
         #endregion
 
-        #region GLOBAL_INFO (login names are stored upper-case)
+        #region GLOBAL_INFO (login names are stored trimmed and upper-case)
 
         public static GLOBAL_INFO GLOBAL_INFO_GET(string loginName)
         {
-            var name = loginName?.ToUpper();
+            var name = loginName?.Trim().ToUpper();
             return Globals.Table<GLOBAL_INFO>().Where(x => x.LOGIN_NAME == name).FirstOrDefault();
         }
 
         public static int GLOBAL_INFO_GET_COUNT(string loginName)
         {
-            var name = loginName?.ToUpper();
+            var name = loginName?.Trim().ToUpper();
             return Globals.Table<GLOBAL_INFO>().Where(x => x.LOGIN_NAME == name).Count();
         }
 
@@ -250,13 +250,13 @@ namespace MivaRio
 
         public static SQLiteDatabase.USER_INFO USER_INFO_GET(string userName)
         {
-            var name = userName?.ToUpper();
+            var name = userName?.Trim().ToUpper();
             return UserDB.Table<SQLiteDatabase.USER_INFO>().Where(x => x.USER_NAME == name).FirstOrDefault();
         }
 
         public static int USER_INFO_GET_COUNT(string userName)
         {
-            var name = userName?.ToUpper();
+            var name = userName?.Trim().ToUpper();
             return UserDB.Table<SQLiteDatabase.USER_INFO>().Where(x => x.USER_NAME == name).Count();
         }
 

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using MivaRio.Models;
+using System.Globalization;
 
 namespace MivaRio.ViewModels
 {
@@ -50,7 +51,7 @@ namespace MivaRio.ViewModels
                 string model = JsonConvert.SerializeObject(new GALVONEXParamsTransaction
                 {
                     MemberID = App.USER_INFO.USER_ID,
-                    LastUpdate = AppGlobals.DB_TRANSACTION_GET_DATE_MAX(2).ToString("yyyy/MM/dd"),
+                    LastUpdate = AppGlobals.DB_TRANSACTION_GET_DATE_MAX(2).ToString("yyyy/MM/dd", CultureInfo.InvariantCulture),
                 });
                 WebService WS = new WebService();
                 try

@@ -20,21 +20,21 @@ namespace MivaRio.Views
                 if (App.Language == "TM")
                 {
                     // In section A a "|" in the stored text marks a line break and becomes the
-                    // platform newline.
-                    contexta1.Text = aboutA.TITLE_TM.ToString().Replace("|", Environment.NewLine);
-                    contexta2.Text = aboutA.CONTENT_TM.ToString().Replace("|", Environment.NewLine);
+                    // platform newline; a field with no text leaves its label empty, as in section B.
+                    contexta1.Text = aboutA.TITLE_TM?.Replace("|", Environment.NewLine);
+                    contexta2.Text = aboutA.CONTENT_TM?.Replace("|", Environment.NewLine);
                 }
                 else if (App.Language == "CH")
                 {
-                    contexta1.Text = aboutA.TITLE_CH.ToString().Replace("|", Environment.NewLine);
-                    contexta2.Text = aboutA.CONTENT_CH.ToString().Replace("|", Environment.NewLine);
+                    contexta1.Text = aboutA.TITLE_CH?.Replace("|", Environment.NewLine);
+                    contexta2.Text = aboutA.CONTENT_CH?.Replace("|", Environment.NewLine);
                 }
                 else
                 {
                     // Any language code other than TM, CH or BM falls through to the English
                     // fields, so an unset or unknown language shows English.
-                    contexta1.Text = App.Language == "BM" ? aboutA.TITLE.ToString().Replace("|", Environment.NewLine) : aboutA.TITLE_EN.ToString().Replace("|", Environment.NewLine);
-                    contexta2.Text = App.Language == "BM" ? aboutA.CONTENT.ToString().Replace("|", Environment.NewLine) : aboutA.CONTENT_EN.ToString().Replace("|", Environment.NewLine);
+                    contexta1.Text = App.Language == "BM" ? aboutA.TITLE?.Replace("|", Environment.NewLine) : aboutA.TITLE_EN?.Replace("|", Environment.NewLine);
+                    contexta2.Text = App.Language == "BM" ? aboutA.CONTENT?.Replace("|", Environment.NewLine) : aboutA.CONTENT_EN?.Replace("|", Environment.NewLine);
                 }
             }
 

@@ -8,6 +8,7 @@ using MivaRio.Models;
 using MivaRio.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using System.Globalization;
 
 namespace MivaRio.Views
 {
@@ -57,7 +58,7 @@ namespace MivaRio.Views
             WebService _webService = new WebService();
 
             // Any failure leaves the list empty, so the progress page still opens, with no
-            // entries.
+            // entries; a failed call is reported first.
             try
             {
                 GALVONEXResult = await _webService.Result<GALVONEXResult>(WebService.VSPApiService.GetProgress, InputObject);
@@ -77,7 +78,7 @@ namespace MivaRio.Views
             }
             catch (Exception)
             {
-
+                await DisplayAlert(App.App_Name, AppMessage.Message(MsgType.General, msgGeneral.MsgCode.ServiceDown), "Ok");
             }
 
             return tmpLstProgress;
@@ -85,11 +86,12 @@ namespace MivaRio.Views
 
         private async void Button_Clicked(object sender, EventArgs e)
         {
+            bool synced;
             using (IProgressDialog dlg = UserDialogs.Instance.Progress(App.Translate("Dalam Proses..."), null, null, true, null))
             {
                 dlg.PercentComplete = 30;
 
-                await SyncDataTransactionAduan();
+                synced = await SyncDataTransactionAduan();
 
                 dlg.PercentComplete = 80;
 
@@ -99,8 +101,8 @@ namespace MivaRio.Views
                 dlg.PercentComplete = 100;
             }
 
-            // This alert shows whatever the sync returned, after the progress dialog is disposed.
-            await DisplayAlert(App.App_Name, App.Translate("RefreshData."), "Ok");
+            // This alert tells whether the sync succeeded, after the progress dialog is disposed.
+            await DisplayAlert(App.App_Name, synced ? App.Translate("RefreshData.") : AppMessage.Message(MsgType.General, msgGeneral.MsgCode.ServiceDown), "Ok");
         }
 
         private async Task<bool> SyncDataTransactionAduan()
@@ -110,7 +112,7 @@ namespace MivaRio.Views
             string InputObject = JsonConvert.SerializeObject(new GALVONEXParamsTransaction()
             {
                 MemberID = App.USER_INFO.USER_ID,
-                LastUpdate = AppGlobals.DB_TRANSACTION_GET_DATE_MAX(3).ToString("yyyy/MM/dd")
+                LastUpdate = AppGlobals.DB_TRANSACTION_GET_DATE_MAX(3).ToString("yyyy/MM/dd", CultureInfo.InvariantCulture)
             });
 
             WebService _webService = new WebService();

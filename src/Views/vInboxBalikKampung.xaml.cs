@@ -10,6 +10,7 @@ using static MivaRio.SQLiteDatabase;
 using Rg.Plugins.Popup.Services;
 using Plugin.Connectivity;
 using MivaRio.ViewModels;
+using System.Globalization;
 
 namespace MivaRio.Views
 {
@@ -75,7 +76,7 @@ namespace MivaRio.Views
             }
             catch (Exception WSException)
             {
-
+                await DisplayAlert(App.App_Name, AppMessage.Message(MsgType.General, msgGeneral.MsgCode.ServiceDown), "Ok");
             }
 
             return objProgressList;
@@ -84,10 +85,11 @@ namespace MivaRio.Views
         private async void Button_Clicked(object sender, EventArgs e)
         {
             // The percentages are fixed steps, not measured progress.
+            bool check3;
             using (IProgressDialog dlg = UserDialogs.Instance.Progress(App.Translate("Dalam Proses...")))
             {
                 dlg.PercentComplete = 30;
-                bool check3 = await SyncDataTransactionBalikKampung();
+                check3 = await SyncDataTransactionBalikKampung();
                 dlg.PercentComplete = 80;
                 // Replaces the parent's binding context so the list reloads from the local
                 // database after the sync.
@@ -95,8 +97,8 @@ namespace MivaRio.Views
                 dlg.PercentComplete = 100;
             }
             // This runs after the using block, so the progress dialog is closed before the alert
-            // appears.
-            await DisplayAlert(App.App_Name, App.Translate("RefreshData."), "Ok");
+            // appears; it tells whether the sync succeeded.
+            await DisplayAlert(App.App_Name, check3 ? App.Translate("RefreshData.") : AppMessage.Message(MsgType.General, msgGeneral.MsgCode.ServiceDown), "Ok");
         }
         private async System.Threading.Tasks.Task<bool> SyncDataTransactionBalikKampung()
         {
@@ -104,7 +106,7 @@ namespace MivaRio.Views
             var postData = new GALVONEXParamsTransaction
             {
                 MemberID = App.USER_INFO.USER_ID,
-                LastUpdate = AppGlobals.DB_TRANSACTION_GET_DATE_MAX(1).ToString("yyyy/MM/dd")
+                LastUpdate = AppGlobals.DB_TRANSACTION_GET_DATE_MAX(1).ToString("yyyy/MM/dd", CultureInfo.InvariantCulture)
             };
             string JsonString = JsonConvert.SerializeObject(postData);
 

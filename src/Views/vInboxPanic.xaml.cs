@@ -12,6 +12,7 @@ using Plugin.DeviceInfo;
 using System;
 using static MivaRio.SQLiteDatabase;
 using SQLite;
+using System.Globalization;
 
 namespace MivaRio.Views
 {
@@ -69,7 +70,8 @@ namespace MivaRio.Views
                     if (oResult.status == "true")
                     {
                         // Status is compared with the string "true". Any other value, or any
-                        // exception, yields an empty list and an empty progress page.
+                        // exception, yields an empty list and an empty progress page; an
+                        // exception is reported first.
                         foreach (GALVONEXDataProgress c in JsonConvert.DeserializeObject<IList<GALVONEXDataProgress>>(oResult.result.ToString()))
                         {
                             mProgress x = new mProgress();
@@ -81,7 +83,7 @@ namespace MivaRio.Views
             }
             catch (Exception ex)
             {
-
+                await DisplayAlert(App.App_Name, AppMessage.Message(MsgType.General, msgGeneral.MsgCode.ServiceDown), "Ok");
             }
 
             return lstItems;
@@ -90,10 +92,11 @@ namespace MivaRio.Views
         async void Button_Clicked(System.Object sender, System.EventArgs e)
         {
             // The progress dialog is disposed before the alert, so the two never overlap.
+            bool synced;
             using (var dlg = UserDialogs.Instance.Progress(App.Translate("Dalam Proses...")))
             {
                 dlg.PercentComplete = 30;
-                await SyncDataTransactionPanic();
+                synced = await SyncDataTransactionPanic();
                 dlg.PercentComplete = 80;
 
                 // Assigning a new view model to the parent rebuilds the list from the local store
@@ -102,7 +105,7 @@ namespace MivaRio.Views
 
                 dlg.PercentComplete = 100;
             }
-            await DisplayAlert(App.App_Name, App.Translate("RefreshData."), "Ok");
+            await DisplayAlert(App.App_Name, synced ? App.Translate("RefreshData.") : AppMessage.Message(MsgType.General, msgGeneral.MsgCode.ServiceDown), "Ok");
         }
 
         async Task<bool> SyncDataTransactionPanic()
@@ -111,7 +114,7 @@ namespace MivaRio.Views
             var m = new GALVONEXParamsTransaction
             {
                 MemberID = App.USER_INFO.USER_ID,
-                LastUpdate = (AppGlobals.DB_TRANSACTION_GET_DATE_MAX(2)).ToString("yyyy/MM/dd"),
+                LastUpdate = (AppGlobals.DB_TRANSACTION_GET_DATE_MAX(2)).ToString("yyyy/MM/dd", CultureInfo.InvariantCulture),
             };
 
             string objParams = JsonConvert.SerializeObject(m);

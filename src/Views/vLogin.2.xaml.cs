@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Newtonsoft.Json;
+using System.Globalization;
 
 namespace MivaRio.Views
 {
@@ -125,7 +126,7 @@ namespace MivaRio.Views
             // Only the date is sent and the time of day is dropped. In a custom format the "/" is
             // replaced by the current culture's date separator, so the text sent depends on the
             // device culture.
-            var JSON_PARAM = JsonConvert.SerializeObject(new GALVONEXParamsLastUpdate { LastUpdate = AppGlobals.GL_ANNOUNCEMENT_GET_DATE_MAX().ToString("yyyy/MM/dd") });
+            var JSON_PARAM = JsonConvert.SerializeObject(new GALVONEXParamsLastUpdate { LastUpdate = AppGlobals.GL_ANNOUNCEMENT_GET_DATE_MAX().ToString("yyyy/MM/dd", CultureInfo.InvariantCulture) });
 
             WebService CLIENT = new WebService();
 
@@ -174,7 +175,7 @@ namespace MivaRio.Views
         {
             GALVONEXResult JSON_RESULT = new GALVONEXResult();
 
-            var JSON_PARAM = JsonConvert.SerializeObject(new GALVONEXParamsLastUpdate { LastUpdate = AppGlobals.GL_ADVERTISEMENT_GET_DATE_MAX().ToString("yyyy/MM/dd") });
+            var JSON_PARAM = JsonConvert.SerializeObject(new GALVONEXParamsLastUpdate { LastUpdate = AppGlobals.GL_ADVERTISEMENT_GET_DATE_MAX().ToString("yyyy/MM/dd", CultureInfo.InvariantCulture) });
 
             WebService CLIENT = new WebService();
 
@@ -220,7 +221,7 @@ namespace MivaRio.Views
         {
             GALVONEXResult JSON_RESULT = new GALVONEXResult();
 
-            var JSON_PARAM = JsonConvert.SerializeObject(new GALVONEXParamsLastUpdate { LastUpdate = AppGlobals.GL_LANGUAGE_TRANSLATE_GET_DATE_MAX().ToString("yyyy/MM/dd") });
+            var JSON_PARAM = JsonConvert.SerializeObject(new GALVONEXParamsLastUpdate { LastUpdate = AppGlobals.GL_LANGUAGE_TRANSLATE_GET_DATE_MAX().ToString("yyyy/MM/dd", CultureInfo.InvariantCulture) });
 
             WebService CLIENT = new WebService();
 
@@ -270,7 +271,7 @@ namespace MivaRio.Views
             // The cut-off date is taken per parent type, so complaints, travel notices and
             // emergency alerts each track their own newest date even though they share one table.
             // App.USER_INFO must already be set before this runs.
-            var JSON_PARAM = JsonConvert.SerializeObject(new GALVONEXParamsTransaction { MemberID = App.USER_INFO.USER_ID, LastUpdate = AppGlobals.DB_TRANSACTION_GET_DATE_MAX((int)transactionParentID.Aduan).ToString("yyyy/MM/dd") });
+            var JSON_PARAM = JsonConvert.SerializeObject(new GALVONEXParamsTransaction { MemberID = App.USER_INFO.USER_ID, LastUpdate = AppGlobals.DB_TRANSACTION_GET_DATE_MAX((int)transactionParentID.Aduan).ToString("yyyy/MM/dd", CultureInfo.InvariantCulture) });
 
             WebService CLIENT = new WebService();
 
@@ -325,7 +326,7 @@ namespace MivaRio.Views
         {
             GALVONEXResult JSON_RESULT = new GALVONEXResult();
 
-            var JSON_PARAM = JsonConvert.SerializeObject(new GALVONEXParamsTransaction { MemberID = App.USER_INFO.USER_ID, LastUpdate = AppGlobals.DB_TRANSACTION_GET_DATE_MAX((int)transactionParentID.BalikKampung).ToString("yyyy/MM/dd") });
+            var JSON_PARAM = JsonConvert.SerializeObject(new GALVONEXParamsTransaction { MemberID = App.USER_INFO.USER_ID, LastUpdate = AppGlobals.DB_TRANSACTION_GET_DATE_MAX((int)transactionParentID.BalikKampung).ToString("yyyy/MM/dd", CultureInfo.InvariantCulture) });
 
             WebService CLIENT = new WebService();
 
@@ -377,7 +378,7 @@ namespace MivaRio.Views
         {
             GALVONEXResult JSON_RESULT = new GALVONEXResult();
 
-            var JSON_PARAM = JsonConvert.SerializeObject(new GALVONEXParamsTransaction { MemberID = App.USER_INFO.USER_ID, LastUpdate = AppGlobals.DB_TRANSACTION_GET_DATE_MAX((int)transactionParentID.Panic).ToString("yyyy/MM/dd") });
+            var JSON_PARAM = JsonConvert.SerializeObject(new GALVONEXParamsTransaction { MemberID = App.USER_INFO.USER_ID, LastUpdate = AppGlobals.DB_TRANSACTION_GET_DATE_MAX((int)transactionParentID.Panic).ToString("yyyy/MM/dd", CultureInfo.InvariantCulture) });
 
             WebService CLIENT = new WebService();
 

@@ -199,7 +199,7 @@ namespace MivaRio.Views
 
                                 // This uses the same format as auto-login: "DB", nine zeros, then
                                 // the raw member number.
-                                App.IDENTITY_NO = "DB" + ("000000000" + txtpassword.Text).PadRight(9);
+                                App.IDENTITY_NO = "DB" + ("000000000" + txtpassword.Text.Trim()).PadRight(9);
 
                                 GALVONEXDataMember dMem = new GALVONEXDataMember();
                                 dMem = JsonConvert.DeserializeObject<GALVONEXDataMember>(objDataUser.result.ToString());
@@ -389,7 +389,7 @@ namespace MivaRio.Views
                         {
                             // The same database name as the online login and the automatic
                             // sign-in: "DB", nine zeros, then the member number.
-                            App.IDENTITY_NO = "DB" + ("000000000" + txtpassword.Text).PadRight(9);
+                            App.IDENTITY_NO = "DB" + ("000000000" + txtpassword.Text.Trim()).PadRight(9);
                             App.USER_INFO = AppGlobals.USER_INFO_GET(txtusername.Text);
                             Application.Current.MainPage = App.MyAppShell;
                         }

@@ -105,8 +105,9 @@ namespace MivaRio.Views
             }
             catch (Exception)
             {
-                // Any failure in the call or the dialogs ends here with no message. Send_Clicked
-                // ignores the returned value.
+                // Any failure in the call or the dialogs ends here with the service-down message.
+                // Send_Clicked ignores the returned value.
+                await DisplayAlert(App.App_Name, AppMessage.Message(MsgType.General, msgGeneral.MsgCode.ServiceDown), "Ok");
                 return false;
             }
 

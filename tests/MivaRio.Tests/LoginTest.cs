@@ -18,7 +18,7 @@ namespace MivaRio.Tests
         {
             var member = AddMember();
             StartOnline();
-            LogIn("ali", member.USER_ID);
+            LogIn("ali ", member.USER_ID);
 
             Screen.WaitForPage<vMain>();
             OnMain(() =>
