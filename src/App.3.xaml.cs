@@ -62,27 +62,38 @@ return false;
 }
 return true;
 }
-public static async void SendPanic()
+public static async Task<bool> SendPanic()
 {
 if (!CrossConnectivity.Current.IsConnected)
 {
-return;
+return false;
 }
 if (GLOBAL_INFO.PHONE_MODEL == null)
 {
-return;
+return false;
 }
-// Only a null latitude triggers a location refresh; double.Parse below still throws if either
-// coordinate remains null or unparsable, and that happens outside the try block.
-if (Latitude == null)
+// An empty latitude triggers a location refresh; with none after it the panic is not sent.
+if (string.IsNullOrEmpty(Latitude))
 {
 await UpdateLocation();
 }
+if (string.IsNullOrEmpty(Latitude))
+{
+return false;
+}
 Geocoder geoCoder = new Geocoder();
 Position position = new Position(double.Parse(Latitude), double.Parse(Longitude));
+// With no geocoder result, or a failed lookup, the address is null, and the state lookup and
+// message receive that null.
+string address = null;
+try
+{
 IEnumerable<string> possibleAddresses = await geoCoder.GetAddressesForPositionAsync(position);
-// With no geocoder result the address is null, and the state lookup and message receive that null.
-string address = possibleAddresses.FirstOrDefault();
+address = possibleAddresses.FirstOrDefault();
+}
+catch (Exception)
+{
+}
 string c = GL_STATE_BY_GET_KEYWORD(address);
 GALVONEXResult jsonObject = new GALVONEXResult();
 GALVONEXParamsSendTransaction jsonParam = new GALVONEXParamsSendTransaction();
@@ -95,22 +106,24 @@ jsonParam.address = address;
 jsonParam.memberid = Encryption2020.psDecrypt(GLOBAL_INFO.PASSWORD);
 string JSONDATA = JsonConvert.SerializeObject(jsonParam);
 WebService webService = new WebService();
+// True only when the service took the panic, so that a caller can tell the user.
 try
 {
 jsonObject = await webService.Result<GALVONEXResult>(WebService.VSPApiService.sendPanic, JSONDATA);
 if (jsonObject.status == null)
 {
-return;
+return false;
 }
 if (jsonObject.status == "true")
 {
-return;
+return true;
 }
 }
 catch (Exception ex)
 {
 Console.WriteLine(ex.ToString());
 }
+return false;
 }
 }
 }

@@ -417,7 +417,7 @@ namespace MivaRio
                     Set(View.VerticalOptionsProperty, LayoutOptions.CenterAndExpand),
                     Set(Button.PaddingProperty, new Thickness(15)),
                     Set(View.MarginProperty, new Thickness(0, 0, 0, 15)),
-                    Set(Button.CornerRadiusProperty, PerPlatform(100d, 35d)),
+                    Set(Button.CornerRadiusProperty, PerPlatform(100, 35)),
                 }
             });
 
@@ -425,9 +425,9 @@ namespace MivaRio
             {
                 Setters =
                 {
-                    Set(VisualElement.BackgroundColorProperty, PerPlatform("LightGray", "LightGray")),
-                    Set(Button.TextColorProperty, PerPlatform("Black", "Black")),
-                    Set(Button.FontAttributesProperty, PerPlatform("Bold", "Bold")),
+                    Set(VisualElement.BackgroundColorProperty, PerPlatform(Color.LightGray, Color.LightGray)),
+                    Set(Button.TextColorProperty, PerPlatform(Color.Black, Color.Black)),
+                    Set(Button.FontAttributesProperty, PerPlatform(FontAttributes.Bold, FontAttributes.Bold)),
                     Set(Button.FontSizeProperty, PerPlatform(14d, 18d)),
                 }
             });

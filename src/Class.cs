@@ -270,11 +270,10 @@ namespace MivaRio
         public string Title_EN { get; set; }
 
         /// <summary>
-        /// These are single bytes, not byte arrays, so each one holds one value and cannot carry
-        /// image data.
+        /// The image files' bytes, sent as base64 text.
         /// </summary>
-        public byte Image_MY { get; set; }
-        public byte Image_EN { get; set; }
+        public byte[] Image_MY { get; set; }
+        public byte[] Image_EN { get; set; }
         public DateTime ValidDateFrom { get; set; }
         public DateTime ValidDateTo { get; set; }
         public int Status { get; set; }
@@ -582,10 +581,7 @@ namespace MivaRio
         /// </summary>
         public class DB_TRANSACTION_PROGRESS
         {
-            /// <summary>
-            /// The source name is given as "REFNO", while GALVONEXDataProgress names the property RefNo.
-            /// </summary>
-            [MatchParent("REFNO")]
+            [MatchParent("RefNo")]
             public string REFNO { get; set; }
 
             [MatchParent("Tindakan")]

@@ -153,9 +153,8 @@ namespace MivaRio
                     return (App.Language == "BM") ? "Gagal mendapatkan lokasi anda. Sila aktifkan lokasi anda" : "Fail to get your location. Please use your location";
                 case MsgCode.LocationOff:
                     return (App.Language == "BM") ? "Lokasi tidak aktif" : "Location turn off";
-                // LoginSuccess has no text of its own. It falls through to LoginFail and returns
-                // the invalid login ID and password text.
                 case MsgCode.LoginSuccess:
+                    return (App.Language == "BM") ? "Log masuk berjaya" : "Login successful";
                 case MsgCode.LoginFail:
                     return (App.Language == "BM") ? "Sila masukkan ID pengguna dan kata laluan yang sah" : "Please keyin the valid login ID and password";
                 case MsgCode.Logout:

@@ -123,7 +123,7 @@ namespace MivaRio.Models
         /// Removes every "Aduan" in the status, so "Aduan Selesai" becomes " Selesai" with its
         /// leading space kept.
         /// </summary>
-        public string msgStatus2 { get { return this.msgStatus.Replace("Aduan", ""); } }
+        public string msgStatus2 { get { return this.msgStatus?.Replace("Aduan", "") ?? string.Empty; } }
 
         [MatchParent("CATEGORYID")]
         public int CATEGORYID { get; set; }

@@ -133,7 +133,7 @@ namespace MivaRio.Models
             // The getter turns each comma into a line break so the address shows on several lines,
             // e.g. "1 Main St,Town" becomes "1 Main St" and "Town" on separate lines. The stored
             // value keeps its commas.
-            get { return address.Replace(",", Environment.NewLine); }
+            get { return address?.Replace(",", Environment.NewLine) ?? string.Empty; }
             set { address = value; }
         }
         [AppGlobals.MatchParent("CONTACT_NO")]

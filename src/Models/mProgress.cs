@@ -58,7 +58,7 @@ namespace MivaRio.Models
         /// <summary>
         /// Strips markup tags the same way as the inbox message.
         /// </summary>
-        public string TindakanC { get { return Regex.Replace(this.Tindakan, "<.*?>", string.Empty); } }
+        public string TindakanC { get { return Regex.Replace(this.Tindakan ?? string.Empty, "<.*?>", string.Empty); } }
 
         [MatchParent("Progress")]
         public string Progress { get; set; }

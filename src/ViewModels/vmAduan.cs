@@ -39,7 +39,7 @@ namespace MivaRio.ViewModels
 
         public ObservableCollection<Media> Attachments
         {
-            get { return _Attachments != null ?_Attachments : new ObservableCollection<Media>(); }
+            get { return _Attachments ?? (_Attachments = new ObservableCollection<Media>()); }
             set { if (_Attachments != value) { _Attachments = value; OnPropertyChanged("Attachments"); } }
         }
 
