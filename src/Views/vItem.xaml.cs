@@ -267,10 +267,6 @@ namespace MivaRio.Views
                                             // If the upload fails the request still exists on the
                                             // server, so the form is not reset and the user is told
                                             // its number, not to send it again.
-                                            if (!uploadresult)
-                                            {
-                                                await DisplayAlert(App.App_Name, App.Translate("Permohonan telah diserahkan tetapi lampiran gagal dimuat naik.") + " " + resultno.noaduan, AppMessage.Message(MsgType.General, msgGeneral.MsgCode.MessageOk));
-                                            }
                                             if (uploadresult)
                                             {
 
@@ -314,8 +310,12 @@ namespace MivaRio.Views
                                                 MyListView.ItemsSource = items;
                                                 // Goes to the first tab of the first shell item
                                                 // after a full success; on failure the form keeps
-                                                // its data so the user can retry.
+                                                // its data.
                                                 Shell.Current.CurrentItem = Shell.Current.Items[0].Items[0];
+                                            }
+                                            else
+                                            {
+                                                await DisplayAlert(App.App_Name, App.Translate("Permohonan telah diserahkan tetapi lampiran gagal dimuat naik.") + " " + resultno.noaduan, AppMessage.Message(MsgType.General, msgGeneral.MsgCode.MessageOk));
                                             }
                                         }
                                         else
