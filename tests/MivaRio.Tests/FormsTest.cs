@@ -8,7 +8,7 @@ using Xunit;
 
 namespace MivaRio.Tests
 {
-    /// <summary>Jobs 13 to 15 (and 9 in vMAP): complaints and house-watch requests with their attachments, and the forms' checks.</summary>
+    /// <summary>Complaints and house-watch requests with their map picks and attachments, and the forms' checks.</summary>
     public class FormsTest : AppTest
     {
         const string AllFields = "Sila isikan semua maklumat.";

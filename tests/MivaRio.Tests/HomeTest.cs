@@ -7,7 +7,7 @@ using Xunit;
 
 namespace MivaRio.Tests
 {
-    /// <summary>Job 10, the home page, and jobs 11 and 12, panic alerts by text and by voice.</summary>
+    /// <summary>The home page, and panic alerts by text and by voice.</summary>
     public class HomeTest : AppTest
     {
         Server.Member member;

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace MivaRio.Tests
 {
-    /// <summary>Jobs 16 to 19: the inbox's lists, refresh, progress, removal and attachments.</summary>
+    /// <summary>The inbox's lists, refresh, progress, removal and attachments.</summary>
     public class InboxTest : AppTest
     {
         /// <summary>Sends a case through the app's own service client, as its forms do; returns its reference.</summary>

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace MivaRio.Tests
 {
-    /// <summary>Jobs 3 to 5: logging in online, signing in again by itself, logging in offline; and the login's rules.</summary>
+    /// <summary>Logging in online, signing in again by itself, logging in offline; and the login's rules.</summary>
     public class LoginTest : AppTest
     {
         const string ServiceDown = "Perkhidmatan tergendala pada masa ini";

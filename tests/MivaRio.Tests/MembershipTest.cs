@@ -6,7 +6,7 @@ using Xunit;
 
 namespace MivaRio.Tests
 {
-    /// <summary>Jobs 6 to 9: checking membership, registering with a TAC and a map pick, completing the profile.</summary>
+    /// <summary>Checking membership, registering with a TAC and a map pick, completing the profile.</summary>
     public class MembershipTest : AppTest
     {
         [Fact]

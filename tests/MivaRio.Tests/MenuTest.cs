@@ -7,7 +7,7 @@ using Xunit;
 
 namespace MivaRio.Tests
 {
-    /// <summary>Jobs 20 to 25: the profile, the language setting and the menu (offices, social links, about us, log out).</summary>
+    /// <summary>The profile, the language setting and the menu (offices, social links, about us, log out).</summary>
     public class MenuTest : AppTest
     {
         Server.Member member;

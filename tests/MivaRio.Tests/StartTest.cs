@@ -8,7 +8,7 @@ using Xunit;
 
 namespace MivaRio.Tests
 {
-    /// <summary>Job 1, the start, and job 2, the language of the login page.</summary>
+    /// <summary>The start, and the language of the login page.</summary>
     public class StartTest : AppTest
     {
         [Fact]
