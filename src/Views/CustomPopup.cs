@@ -34,7 +34,7 @@ namespace MivaRio.Views
             answer.TrySetResult(stop);
         }
 
-        public static async Task<bool> ConfirmConferenceAttendance(INavigation navigation)
+        public static async Task<bool> ConfirmSendRecording(INavigation navigation)
         {
             var popup = new CustomPopup(navigation);
             await navigation.PushPopupAsync(popup);

@@ -212,7 +212,7 @@ namespace MivaRio.Views
                                 return;
                             }
 
-                            bool result = await CustomPopup.ConfirmConferenceAttendance(Navigation);
+                            bool result = await CustomPopup.ConfirmSendRecording(Navigation);
 
                             // Only a positive popup result stops the recording and sends.
                             // Otherwise nothing is sent.
@@ -478,7 +478,7 @@ namespace MivaRio.Views
             }
             catch (Exception error)
             {
-                Console.WriteLine(error.Message.ToString());
+                Console.WriteLine(error.Message);
                 return false;
             }
             return true;
