@@ -268,7 +268,7 @@ namespace MivaRio
 
         /// <summary>The transactions of the category that the member has not removed, newest first.</summary>
         public static IList<DB_TRANSACTION> DB_TRANSACTION_GET_AL_BY_CATEGORY(int categoryId) =>
-            UserDB.Table<DB_TRANSACTION>().Where(x => x.CATEGORYID == categoryId && x.IS_ACTIVE != 0).OrderByDescending(x => x.REGISTERDATE).ToList();
+            UserDB.Table<DB_TRANSACTION>().Where(x => x.CATEGORYID == categoryId && x.IS_ACTIVE != (int)Util.StatusActive.UpdatedRec).OrderByDescending(x => x.REGISTERDATE).ToList();
 
         public static DateTime DB_TRANSACTION_GET_DATE_MAX(int categoryId) =>
             DateMax(UserDB.Table<DB_TRANSACTION>().Where(x => x.CATEGORYID == categoryId).Select(x => x.AUD_ACTION_DATE));

@@ -99,15 +99,15 @@ namespace MivaRio.Models
                 // labels.
                 switch (this.CATEGORYID)
                 {
-                    case 1:
+                    case (int)transactionParentID.BalikKampung:
                         strCategory = "Balik Kampung";
                         break;
 
-                    case 2:
+                    case (int)transactionParentID.Panic:
                         strCategory = "Butang Panik";
                         break;
 
-                    case 3:
+                    case (int)transactionParentID.Aduan:
                         strCategory = "Aduan";
                         break;
                 }

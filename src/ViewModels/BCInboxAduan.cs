@@ -26,7 +26,7 @@ namespace MivaRio.ViewModels
 
                 // Category 3 is the category this sync method also fetches and stores, so both
                 // stay in step.
-                _objectmodel2 = AppGlobals.DB_TRANSACTION_GET_AL_BY_CATEGORY(3);
+                _objectmodel2 = AppGlobals.DB_TRANSACTION_GET_AL_BY_CATEGORY((int)transactionParentID.Aduan);
 
                 List<mInbox> objectlist = new List<mInbox>();
 
@@ -54,7 +54,7 @@ namespace MivaRio.ViewModels
                 string model = JsonConvert.SerializeObject(new GALVONEXParamsTransaction
                 {
                     MemberID = App.USER_INFO.USER_ID,
-                    LastUpdate = AppGlobals.DB_TRANSACTION_GET_DATE_MAX(3).ToString("yyyy/MM/dd", CultureInfo.InvariantCulture),
+                    LastUpdate = AppGlobals.DB_TRANSACTION_GET_DATE_MAX((int)transactionParentID.Aduan).ToString("yyyy/MM/dd", CultureInfo.InvariantCulture),
                 });
                 WebService WS = new WebService();
                 try
@@ -89,7 +89,7 @@ namespace MivaRio.ViewModels
                             _DB_TRANSACTION = new DB_TRANSACTION();
                         }
                         //1 active,0 - delete
-                        if (_DB_TRANSACTION.IS_ACTIVE != 0)
+                        if (_DB_TRANSACTION.IS_ACTIVE != (int)Util.StatusActive.UpdatedRec)
                         {
                             AppGlobals.PropertyMatcher<GALVONEXDataTransaction, DB_TRANSACTION>.GenerateMatchedObject(obj
                                             , _DB_TRANSACTION);

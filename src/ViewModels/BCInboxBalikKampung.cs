@@ -24,7 +24,7 @@ namespace MivaRio.ViewModels
             IList<DB_TRANSACTION> _objectmodel2;
 
             // Category 1 matches the category this sync method fetches and stores.
-            _objectmodel2 = AppGlobals.DB_TRANSACTION_GET_AL_BY_CATEGORY(1);
+            _objectmodel2 = AppGlobals.DB_TRANSACTION_GET_AL_BY_CATEGORY((int)transactionParentID.BalikKampung);
 
             List<mInbox> objectlist = new List<mInbox>();
 
@@ -49,7 +49,7 @@ namespace MivaRio.ViewModels
                 string model = JsonConvert.SerializeObject(new GALVONEXParamsTransaction
                 {
                     MemberID = App.USER_INFO.USER_ID,
-                    LastUpdate = AppGlobals.DB_TRANSACTION_GET_DATE_MAX(1).ToString("yyyy/MM/dd", CultureInfo.InvariantCulture),
+                    LastUpdate = AppGlobals.DB_TRANSACTION_GET_DATE_MAX((int)transactionParentID.BalikKampung).ToString("yyyy/MM/dd", CultureInfo.InvariantCulture),
                 });
                 WebService WS = new WebService();
                 try
@@ -83,7 +83,7 @@ namespace MivaRio.ViewModels
                             _DB_TRANSACTION = new DB_TRANSACTION();
                         }
                         //1 active,0 - delete
-                        if (_DB_TRANSACTION.IS_ACTIVE != 0)
+                        if (_DB_TRANSACTION.IS_ACTIVE != (int)Util.StatusActive.UpdatedRec)
                         {
                             AppGlobals.PropertyMatcher<GALVONEXDataTransaction, DB_TRANSACTION>.GenerateMatchedObject(obj
                                             , _DB_TRANSACTION);

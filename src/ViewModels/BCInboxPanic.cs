@@ -25,7 +25,7 @@ namespace MivaRio.ViewModels
 
                 // Category 2 matches the category that SyncDataTransactionPanic fetches and
                 // stores.
-                _objectmodel2 = AppGlobals.DB_TRANSACTION_GET_AL_BY_CATEGORY(2);
+                _objectmodel2 = AppGlobals.DB_TRANSACTION_GET_AL_BY_CATEGORY((int)transactionParentID.Panic);
 
                 List<mInbox> objectlist = new List<mInbox>();
 
@@ -51,7 +51,7 @@ namespace MivaRio.ViewModels
                 string model = JsonConvert.SerializeObject(new GALVONEXParamsTransaction
                 {
                     MemberID = App.USER_INFO.USER_ID,
-                    LastUpdate = AppGlobals.DB_TRANSACTION_GET_DATE_MAX(2).ToString("yyyy/MM/dd", CultureInfo.InvariantCulture),
+                    LastUpdate = AppGlobals.DB_TRANSACTION_GET_DATE_MAX((int)transactionParentID.Panic).ToString("yyyy/MM/dd", CultureInfo.InvariantCulture),
                 });
                 WebService WS = new WebService();
                 try
@@ -86,7 +86,7 @@ namespace MivaRio.ViewModels
                                 _DB_TRANSACTION = new DB_TRANSACTION();
                             }
                             //1 active,0 - delete
-                            if (_DB_TRANSACTION.IS_ACTIVE != 0)
+                            if (_DB_TRANSACTION.IS_ACTIVE != (int)Util.StatusActive.UpdatedRec)
                             {
                                 AppGlobals.PropertyMatcher<GALVONEXDataTransaction, DB_TRANSACTION>.GenerateMatchedObject(obj
                                                 , _DB_TRANSACTION);

@@ -192,7 +192,7 @@ namespace MivaRio.ViewModels
             }
             catch (Exception xc)
             {
-                System.Console.WriteLine(xc.Message.ToString());
+                System.Console.WriteLine(xc.Message);
                 return false;
             }
             return true;

@@ -335,7 +335,7 @@ namespace MivaRio.Views
                                 }
                                 catch (Exception ex)
                                 {
-                                    await DisplayAlert(App.App_Name, "SendAduanWS" + ex.Message.ToString(), AppMessage.Message(MsgType.General, msgGeneral.MsgCode.MessageOk));
+                                    await DisplayAlert(App.App_Name, "SendAduanWS" + ex.Message, AppMessage.Message(MsgType.General, msgGeneral.MsgCode.MessageOk));
                                 }
                             }
                         }
@@ -783,7 +783,7 @@ namespace MivaRio.Views
             }
             catch (Exception exx)
             {
-                Console.WriteLine(exx.Message.ToString());
+                Console.WriteLine(exx.Message);
             }
         }
     }

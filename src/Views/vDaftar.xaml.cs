@@ -273,7 +273,7 @@ namespace MivaRio.Views
                             {
                                 // Here the exception text itself is shown, unlike the code
                                 // request, which shows a generic service-down message.
-                                await DisplayAlert(App.App_Name, ex.Message.ToString(), AppMessage.Message(MsgType.General, msgGeneral.MsgCode.MessageOk));
+                                await DisplayAlert(App.App_Name, ex.Message, AppMessage.Message(MsgType.General, msgGeneral.MsgCode.MessageOk));
                             }
                         }
                     }

@@ -112,7 +112,7 @@ namespace MivaRio.Views
             string InputObject = JsonConvert.SerializeObject(new GALVONEXParamsTransaction()
             {
                 MemberID = App.USER_INFO.USER_ID,
-                LastUpdate = AppGlobals.DB_TRANSACTION_GET_DATE_MAX(3).ToString("yyyy/MM/dd", CultureInfo.InvariantCulture)
+                LastUpdate = AppGlobals.DB_TRANSACTION_GET_DATE_MAX((int)transactionParentID.Aduan).ToString("yyyy/MM/dd", CultureInfo.InvariantCulture)
             });
 
             WebService _webService = new WebService();
@@ -144,7 +144,7 @@ namespace MivaRio.Views
                             }
 
                             // Rows the user hid (IS_ACTIVE 0) are left untouched by server data.
-                            if(ObjTrx.IS_ACTIVE != 0)
+                            if(ObjTrx.IS_ACTIVE != (int)Util.StatusActive.UpdatedRec)
                             {
                                 AppGlobals.PropertyMatcher<GALVONEXDataTransaction, DB_TRANSACTION>.GenerateMatchedObject(item, ObjTrx);
                                 ObjTrx.AUD_ACTION_DATE = DateTime.Now;
@@ -191,7 +191,7 @@ namespace MivaRio.Views
                             {
                                 // Hiding keeps the row and sets IS_ACTIVE to 0; the sync below
                                 // skips such rows, so a refresh does not overwrite them.
-                                objTrx.IS_ACTIVE = 0;
+                                objTrx.IS_ACTIVE = (int)Util.StatusActive.UpdatedRec;
                                 AppGlobals.DB_TRANSACTION_SAVE(objTrx);
                                 this.Parent.BindingContext = new vmInboxAll();
                             }

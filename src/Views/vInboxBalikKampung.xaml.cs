@@ -106,7 +106,7 @@ namespace MivaRio.Views
             var postData = new GALVONEXParamsTransaction
             {
                 MemberID = App.USER_INFO.USER_ID,
-                LastUpdate = AppGlobals.DB_TRANSACTION_GET_DATE_MAX(1).ToString("yyyy/MM/dd", CultureInfo.InvariantCulture)
+                LastUpdate = AppGlobals.DB_TRANSACTION_GET_DATE_MAX((int)transactionParentID.BalikKampung).ToString("yyyy/MM/dd", CultureInfo.InvariantCulture)
             };
             string JsonString = JsonConvert.SerializeObject(postData);
 
@@ -135,7 +135,7 @@ namespace MivaRio.Views
                         }
                         // Rows with IS_ACTIVE 0 are left unchanged, so a refresh does not bring
                         // back records the member removed.
-                        if (objTrx.IS_ACTIVE != 0)
+                        if (objTrx.IS_ACTIVE != (int)Util.StatusActive.UpdatedRec)
                         {
                             AppGlobals.PropertyMatcher<GALVONEXDataTransaction, DB_TRANSACTION>.GenerateMatchedObject(objData, objTrx);
                             objTrx.AUD_ACTION_DATE = DateTime.Now;
@@ -181,7 +181,7 @@ namespace MivaRio.Views
                             {
                                 // The removal is soft: the row stays in the local database with
                                 // IS_ACTIVE set to 0.
-                                objTrx.IS_ACTIVE = 0;
+                                objTrx.IS_ACTIVE = (int)Util.StatusActive.UpdatedRec;
                                 AppGlobals.DB_TRANSACTION_SAVE(objTrx);
                                 // Rebuilds the list so the removed record disappears at once.
                                 Parent.BindingContext = new MivaRio.ViewModels.vmInboxAll();

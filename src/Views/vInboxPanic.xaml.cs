@@ -114,7 +114,7 @@ namespace MivaRio.Views
             var m = new GALVONEXParamsTransaction
             {
                 MemberID = App.USER_INFO.USER_ID,
-                LastUpdate = (AppGlobals.DB_TRANSACTION_GET_DATE_MAX(2)).ToString("yyyy/MM/dd", CultureInfo.InvariantCulture),
+                LastUpdate = AppGlobals.DB_TRANSACTION_GET_DATE_MAX((int)transactionParentID.Panic).ToString("yyyy/MM/dd", CultureInfo.InvariantCulture),
             };
 
             string objParams = JsonConvert.SerializeObject(m);
@@ -150,7 +150,7 @@ namespace MivaRio.Views
 
                             // Records marked inactive by a local removal are left untouched, so a
                             // refresh does not bring them back.
-                            if (objTrx.IS_ACTIVE != 0)
+                            if (objTrx.IS_ACTIVE != (int)Util.StatusActive.UpdatedRec)
                             {
                                 AppGlobals.PropertyMatcher<GALVONEXDataTransaction, DB_TRANSACTION>.GenerateMatchedObject(c, objTrx);
                                 // Stamped with the device's local time, not server time.
@@ -187,7 +187,7 @@ namespace MivaRio.Views
                     {
                         if (!confirmed)
                         {
-                            objTrx.IS_ACTIVE = 0;
+                            objTrx.IS_ACTIVE = (int)Util.StatusActive.UpdatedRec;
                             AppGlobals.DB_TRANSACTION_SAVE(objTrx);
                             this.Parent.BindingContext = new vmInboxAll();
                         }

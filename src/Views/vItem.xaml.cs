@@ -332,7 +332,7 @@ namespace MivaRio.Views
                                 }
                                 catch (Exception exc)
                                 {
-                                    await DisplayAlert(App.App_Name, exc.Message.ToString(), AppMessage.Message(MsgType.General, msgGeneral.MsgCode.MessageOk));
+                                    await DisplayAlert(App.App_Name, exc.Message, AppMessage.Message(MsgType.General, msgGeneral.MsgCode.MessageOk));
                                 }
                             }
                         }
@@ -410,7 +410,7 @@ namespace MivaRio.Views
                 }
                 catch (Exception exc)
                 {
-                    await DisplayAlert(App.App_Name, exc.Message.ToString(), AppMessage.Message(MsgType.General, msgGeneral.MsgCode.MessageOk));
+                    await DisplayAlert(App.App_Name, exc.Message, AppMessage.Message(MsgType.General, msgGeneral.MsgCode.MessageOk));
                 }
 
                 // Reached only after an exception that was shown to the user.
@@ -767,7 +767,7 @@ namespace MivaRio.Views
             }
             catch (Exception e1)
             {
-                Console.WriteLine(e1.Message.ToString());
+                Console.WriteLine(e1.Message);
             }
         }
 

@@ -235,7 +235,7 @@ namespace MivaRio.Views
                                     }
                                     catch (Exception ex)
                                     {
-                                        await DisplayAlert(App.App_Name, ex.Message.ToString(), "Ok");
+                                        await DisplayAlert(App.App_Name, ex.Message, "Ok");
                                         btnLogin.IsEnabled = true;
                                         return;
                                     }
@@ -259,7 +259,7 @@ namespace MivaRio.Views
                                     }
                                     catch (Exception ex)
                                     {
-                                        await DisplayAlert(App.App_Name, ex.Message.ToString(), "Ok");
+                                        await DisplayAlert(App.App_Name, ex.Message, "Ok");
                                         btnLogin.IsEnabled = true;
                                         return;
                                     }

@@ -115,7 +115,7 @@ namespace MivaRio.Views
             lblMemberNo.Text = Encryption2020.psDecrypt(App.GLOBAL_INFO.PASSWORD);
 
             txtName.Text = App.USER_INFO.NAME.ToString();
-            txtAddress.Text = App.USER_INFO.ADDRESS.ToString().ToString();
+            txtAddress.Text = App.USER_INFO.ADDRESS.ToString();
             txtContactNo.Text = App.USER_INFO.MOBILE_NO.ToString();
             txtEmail.Text = App.USER_INFO.EMAIL.ToString();
             txtIdentity.Text = App.USER_INFO.NEW_ID.ToString();
@@ -346,7 +346,7 @@ namespace MivaRio.Views
                         catch (Exception ex)
                         {
 
-                            await DisplayAlert(App.App_Name, ex.Message.ToString() , AppMessage.Message(MsgType.General, msgGeneral.MsgCode.MessageOk));
+                            await DisplayAlert(App.App_Name, ex.Message, AppMessage.Message(MsgType.General, msgGeneral.MsgCode.MessageOk));
                         }
                     }
                 }

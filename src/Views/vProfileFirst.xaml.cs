@@ -374,7 +374,7 @@ namespace MivaRio.Views
                         }
                         catch (Exception ex)
                         {
-                            await DisplayAlert(App.App_Name, ex.Message.ToString(), AppMessage.Message(MsgType.General, msgGeneral.MsgCode.MessageOk));
+                            await DisplayAlert(App.App_Name, ex.Message, AppMessage.Message(MsgType.General, msgGeneral.MsgCode.MessageOk));
                         }
                     }
                 }
